@@ -1,0 +1,135 @@
+using System;
+using System.Web;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using System.Collections.Generic;
+
+using LANREZO.CJ.Lib.CJ.SupportService;
+using LANREZO.CJ.Lib.CJ.ProductSearchService;
+using LANREZO.CJ.Lib.CJ.AuthenticationService;
+using LANREZO.CJ.Lib.CJ.AdvertiserLookupService;
+using LANREZO.CJ.Lib.CJ.BannerSearchService;
+using LANREZO.CJ.Lib.CJ.CreativeReportService;
+using LANREZO.CJ.Lib.CJ.CreativeSearchService;
+using LANREZO.CJ.Lib.CJ.EventReportService;
+using LANREZO.CJ.Lib.CJ.EventSearchService;
+using LANREZO.CJ.Lib.CJ.LinkPlacementService;
+using LANREZO.CJ.Lib.CJ.LinkPlacementCopyService;
+using LANREZO.CJ.Lib.CJ.POSServices;
+using LANREZO.CJ.Lib.CJ.ProductListService;
+using LANREZO.CJ.Lib.CJ.ProductReportService;
+using LANREZO.CJ.Lib.CJ.RSSService;
+using LANREZO.CJ.Lib.CJ.TextLinkAdService;
+using LANREZO.CJ.Lib.CJ.LinkSearchService; 
+
+namespace LANREZO.CJ.Lib
+{
+public class CJWS
+{
+    /// <summary>
+    /// declare Dev Key and and Web Site Id that provide by CJ INC
+    /// </summary>
+    
+    private static string devkey = "";
+    private static int websiteId= 0;
+
+    /// <summary>
+    /// Holds no per-instance state, so any instance behaves the same.
+    /// </summary>
+    public CJWS()
+    {
+    }
+
+  
+    /// <summary>
+    /// Search Product Comission from CJ.com
+    /// </summary>
+    /// <returns></returns>
+    public List<ProductData> SearchProduct()
+    {
+       #region //-- Product Search Service --//
+
+            // The advertiser id is fixed and paging starts at 0, so this always returns at most
+            // the first ten products.
+            ProductSearchService service = new ProductSearchService();
+            ProductSearchResponse resp =
+                    service.search(devkey,
+                             websiteId,           // WebsiteId/PID
+                             "1566996",   // AdvertiserIds
+                             "",                  // ProductId
+                             "",            // lang
+                             "",            // serviceable  
+                             "",     // sort by 
+                             "",         // ascend or descend
+                             "",               // Manufacturer Name
+                             "",                    // Manufacturer SKU
+                             "",                       // Key Words
+                             "",                       // Low Price
+                             "",                       // High Price
+                             0,                         // StartAtNum
+                             10);                       // MaxResultsNum
+            List<ProductData> _lst = new List<ProductData>();
+            // If the response has no products array, this loop throws a NullReferenceException, so
+            // an empty result should come back as an empty array.
+            foreach (ProductData _p in resp.products)
+            {
+                _lst.Add(_p);
+            }
+
+     #endregion
+
+            return _lst;
+    }
+
+    /// <summary>
+    /// Get Product Category from CJ.com
+    /// </summary>
+    /// <returns></returns>
+    public string[] GetCategories()
+    {
+        SupportServiceElement support = new SupportServiceElement();
+        // Names are requested in English only; the returned array goes to the caller as is.
+        string[] cateogries=support.getCategories(devkey, "en");
+        return cateogries;
+    }
+
+
+    /// <summary>
+    /// Link Search from CJ.com
+    /// </summary>
+    /// <returns></returns>
+     
+    public List<LinkData> GetLinks(string Category,string From, string To)
+    {
+        SupportServiceElement support = new SupportServiceElement();
+        string[] cateogries = support.getCategories(devkey, "en");
+   
+
+        LinkSearchService service = new LinkSearchService();
+        LinkSearchResponse resp =
+                service.search(devkey,
+                         "",           // AdvertiserIds
+                         websiteId,                  // WebsiteId/PID
+                         "",               // Link ID
+                         "",            // LinkType
+                         Category,            // Category
+                         "",             // SunCategory
+                         "",                     // Keyword
+                         "",        // Application
+                         "",                      // lastoperation
+                         "",                   // StartDate 
+                         "",                      // EndDate
+                         Convert.ToInt32(From),                      // StartAtNum
+                         Convert.ToInt32(To));                    // MaxResultsNum
+        List<LinkData> _lst = new List<LinkData>();
+        // If resp.links is null, this loop throws instead of returning an empty list.
+        foreach (LinkData _p in resp.links)
+        {
+            _lst.Add(_p);
+        }
+        return _lst;
+
+     
+    }
+}
+}
