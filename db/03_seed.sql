@@ -1,0 +1,76 @@
+-- Seed data: the site at http://127.0.0.1:8080/, its columns, internal roles, the registry of the
+-- site's controls, and its first pages and modules.
+INSERT INTO ZALDANO_SITE (ID, SITE_URL, SITE_NAME, STYLE_SHEET) VALUES (1, '127.0.0.1:8080', 'LANREZO', 'Styles/Site.css');
+
+-- Left and Right come before Center: ModuleContainer counts them to size the Center column.
+INSERT INTO ZALDANO_DIV (ID, SITE_ID, DIV_NAME, DIV_SORT) VALUES
+  (1, 1, 'Top', 1), (2, 1, 'Left', 2), (3, 1, 'Right', 3), (4, 1, 'Center', 4), (5, 1, 'Bottom', 5);
+
+INSERT INTO ZALDANO_ROLE (ID, SITE_ID, ROLE_NAME, IS_INTERNAL) VALUES
+  (1, 1, 'Admin', 1), (2, 1, 'Guests', 1), (3, 1, 'Registered', 1);
+
+INSERT INTO ZALDANO_MOD (ID, MOD_PATH, MOD_NAME, MOD_FRIENDLY_NAME, IS_ADMIN, CAN_SHOW_MOD_HEADER, MOD_IS_VIEWSTATE_ENABLED) VALUES
+  (1, 'Modules/Core/', 'MenuTop.ascx', 'Top Menu', 1, 0, 0),
+  (2, 'Modules/Core/', 'MenuMain.ascx', 'Main Menu', 1, 0, 0),
+  (3, 'Modules/Core/', 'BreadCrumbs.ascx', 'Bread Crumbs', 1, 0, 0),
+  (4, 'Modules/JMDHTML/', 'JMDHTML.ascx', 'HTML Text', 0, 1, 1),
+  (5, 'Modules/JMDHTML/', 'JMDHTMLMenuLeft.ascx', 'Section Menu', 0, 1, 1),
+  (6, 'Modules/JMDHTML/', 'JMDHTMLEditContents.ascx', 'HTML Editor', 1, 1, 1),
+  (7, 'Modules/Core/', 'Login.ascx', 'Sign In', 1, 1, 1),
+  (8, 'Modules/Core/', 'NewUser.ascx', 'User Registration', 1, 1, 1),
+  (9, 'Modules/Core/', 'Error.ascx', 'Error', 1, 1, 0),
+  (10, 'Modules/Core/', 'Footer.ascx', 'Footer', 0, 0, 0),
+  (11, 'Modules/Core/', 'MenuLeft.ascx', 'Left Menu', 0, 1, 0),
+  (12, 'Modules/Core/', 'ModuleFooter.ascx', 'Module Footer', 0, 0, 0),
+  (13, 'Modules/Core/', 'ModuleHeader.ascx', 'Module Header', 0, 0, 0),
+  (14, 'Modules/Core/', 'Upload.ascx', 'Upload', 0, 1, 1),
+  (15, 'Modules/Core/', 'copyright.ascx', 'Copyright', 0, 0, 0),
+  (20, 'Modules/Admin/', 'Admin.ascx', 'Administration', 1, 1, 1),
+  (21, 'Modules/Admin/', 'Users.ascx', 'Users', 1, 1, 1),
+  (22, 'Modules/Admin/', 'UserRoles.ascx', 'User Roles', 1, 1, 1),
+  (23, 'Modules/Admin/', 'DeleteUser.ascx', 'Delete User', 1, 1, 1),
+  (24, 'Modules/Admin/', 'Modules.ascx', 'Modules', 1, 1, 1),
+  (25, 'Modules/Admin/', 'AddPage.ascx', 'Add Page', 1, 1, 1),
+  (26, 'Modules/Admin/', 'DeletePage.ascx', 'Delete Page', 1, 1, 1),
+  (27, 'Modules/Admin/', 'Pages.ascx', 'Pages', 1, 1, 1),
+  (28, 'Modules/Admin/', 'AddModule.ascx', 'Add Module', 1, 1, 1),
+  (29, 'Modules/Admin/', 'DeletePageModule.ascx', 'Delete Page Module', 1, 1, 1),
+  (30, 'Modules/Admin/', 'Roles.ascx', 'Roles', 1, 1, 1),
+  (31, 'Modules/Admin/', 'AddRole.ascx', 'Add Role', 1, 1, 1),
+  (32, 'Modules/Admin/', 'DeleteRole.ascx', 'Delete Role', 1, 1, 1),
+  (33, 'Modules/Admin/', 'FileManager.ascx', 'File Manager', 1, 1, 1),
+  (40, 'Modules/Forms/', 'BrowseForms.ascx', 'Forms', 1, 1, 1),
+  (41, 'Modules/Forms/', 'NewForm.ascx', 'New Form', 1, 1, 1),
+  (42, 'Modules/Forms/', 'BrowseCols.ascx', 'Form Columns', 1, 1, 1),
+  (43, 'Modules/Forms/', 'NewCol.ascx', 'New Column', 1, 1, 1),
+  (44, 'Modules/Forms/', 'NewRecord.ascx', 'New Record', 0, 1, 1),
+  (45, 'Modules/Forms/', 'BrowseRecords.ascx', 'Browse Records', 0, 1, 1),
+  (46, 'Modules/Forms/', 'LookupDialog.ascx', 'Lookup Dialog', 0, 1, 1),
+  (47, 'Modules/Forms/', 'DeleteForm.ascx', 'Delete Form', 1, 1, 1),
+  (48, 'Modules/Forms/', 'DeleteRecord.ascx', 'Delete Record', 0, 1, 1),
+  (50, 'Modules/Research/', 'DynamicForms.ascx', 'Dynamic Forms', 0, 1, 1);
+
+INSERT INTO ZALDANO_PAGE (ID, SITE_ID, PAGE_NAME, PARENT_PAGE_NAME, PAGE_CAPTION, PAGE_SORT, META_TITLE, META_DESC, META_KEYWORDS,
+  IS_ROOT, IS_MENU_ITEM, VIEW_ROLES, ADD_ROLES, EDIT_ROLES, DELETE_ROLES, MOVE_ROLES, ADD_MODULE_ROLES) VALUES
+  (1, 1, 'Default', '', 'Home', 1, 'LANREZO Home', 'The home page', 'home,lanrezo', 1, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (2, 1, 'About', 'Default', 'About Us', 2, 'About LANREZO', 'Who we are', 'about', 0, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (3, 1, 'Members', 'Default', 'Members', 3, 'Members', 'For signed-in users', 'members', 0, 1, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (4, 1, 'Moved', 'Default', 'Moved', 4, 'Moved', 'A page that has moved', 'moved', 0, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
+
+INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, SHOW_ON_ALL_PAGES,
+  MOD_VIEW_ROLE, MOD_EDIT_ROLE, MOD_DELETE_ROLE, MOD_MOVE_ROLE, MOD_EDIT_CONTENTS_ROLE) VALUES
+  (1, 1, 1, 1, 'Top Menu', 1, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (2, 1, 2, 1, 'Main Menu', 2, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (3, 1, 3, 1, 'Bread Crumbs', 3, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (4, 1, 4, 4, 'Welcome', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (5, 2, 5, 2, 'In This Section', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (6, 2, 4, 4, 'About Us', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (7, 3, 4, 4, 'Members Area', 1, 0, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (8, 4, 4, 4, 'Moved', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin');
+
+-- HTML texts are stored HTML-encoded, as the editor saves them.
+INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES
+  (4, '&lt;p&gt;Welcome to the LANREZO site.&lt;/p&gt;'),
+  (6, '&lt;p&gt;LANREZO builds sites from pages and modules.&lt;/p&gt;'),
+  (7, '&lt;p&gt;News for signed-in members.&lt;/p&gt;'),
+  (8, '[redirect]About.aspx[/redirect]');

@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using MySqlConnector;
+
+namespace LANREZO.Web.Lib
+{
+    /// <summary>
+    /// The site's data access: each ZALDANO_* method calls the stored procedure of its own name
+    /// with its arguments as parameters.
+    /// </summary>
+    public class SqlServer
+    {
+        private readonly string _connectionString;
+
+        public SqlServer(string connectionString)
+        {
+            _connectionString = connectionString;
+        }
+
+        public string Test()
+        {
+            using (MySqlConnection cn = new MySqlConnection(_connectionString))
+            {
+                cn.Open();
+                return string.Format("Connected: {0} {1}", cn.DataSource, cn.ServerVersion);
+            }
+        }
+
+        public DataTable ZALDANO_SITE_SELECT(string SiteURL) { return Table("ZALDANO_SITE_SELECT", SiteURL); }
+        public DataTable ZALDANO_PAGE_SELECT(string SiteURL, string PageName) { return Table("ZALDANO_PAGE_SELECT", SiteURL, PageName); }
+        public DataTable ZALDANO_PAGE_AUTH(string SiteURL, string PageName) { return Table("ZALDANO_PAGE_AUTH", SiteURL, PageName); }
+        public DataSet ZALDANO_LOAD_MODS(string SiteURL, string PageName) { return Call("ZALDANO_LOAD_MODS", SiteURL, PageName); }
+        public DataTable ZALDANO_MAIN_MENU(string SiteURL) { return Table("ZALDANO_MAIN_MENU", SiteURL); }
+        public DataTable ZALDANO_MOD_BreadCrumbs(string SiteURL, string PageName) { return Table("ZALDANO_MOD_BreadCrumbs", SiteURL, PageName); }
+        public DataTable ZALDANO_MOD_HTML_Select(string PageModId) { return Table("ZALDANO_MOD_HTML_Select", PageModId); }
+        public DataSet ZALDANO_MOD_HTML_LEFT_MENU(string SiteURL, string PageName) { return Call("ZALDANO_MOD_HTML_LEFT_MENU", SiteURL, PageName); }
+
+        private DataTable Table(string procedure, params object[] args)
+        {
+            DataSet ds = Call(procedure, args);
+            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
+
+        /// <summary>
+        /// Runs "CALL procedure(@p0, @p1, ...)" and returns every result set it gives.
+        /// </summary>
+        private DataSet Call(string procedure, params object[] args)
+        {
+            DataSet ds = new DataSet();
+            using (MySqlConnection cn = new MySqlConnection(_connectionString))
+            using (MySqlCommand cmd = cn.CreateCommand())
+            {
+                string[] names = new string[args.Length];
+                for (int i = 0; i < args.Length; i++)
+                {
+                    names[i] = "@p" + i;
+                    cmd.Parameters.AddWithValue(names[i], args[i]);
+                }
+                cmd.CommandText = string.Format("CALL {0}({1})", procedure, string.Join(",", names));
+                new MySqlDataAdapter(cmd).Fill(ds);
+            }
+            return ds;
+        }
+    }
+}

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="copyright" %>
+<div class="Copyright">Copyright &copy; LANREZO</div>
