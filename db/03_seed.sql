@@ -55,7 +55,13 @@ INSERT INTO ZALDANO_PAGE (ID, SITE_ID, PAGE_NAME, PARENT_PAGE_NAME, PAGE_CAPTION
   (1, 1, 'Default', '', 'Home', 1, 'LANREZO Home', 'The home page', 'home,lanrezo', 1, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (2, 1, 'About', 'Default', 'About Us', 2, 'About LANREZO', 'Who we are', 'about', 0, 1, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (3, 1, 'Members', 'Default', 'Members', 3, 'Members', 'For signed-in users', 'members', 0, 1, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
-  (4, 1, 'Moved', 'Default', 'Moved', 4, 'Moved', 'A page that has moved', 'moved', 0, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
+  (4, 1, 'Moved', 'Default', 'Moved', 4, 'Moved', 'A page that has moved', 'moved', 0, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (10, 1, 'Login', 'Default', 'Sign In', 10, 'Sign In', 'Sign in', 'login', 0, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (11, 1, 'NewUser', 'Default', 'Register', 11, 'Register', 'Register or edit a user', 'register', 0, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (20, 1, 'Admin', '', 'Admin', 90, 'Administration', 'Site administration', 'admin', 1, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (21, 1, 'Users', 'Admin', 'Users', 1, 'Users', 'Users', 'users', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (22, 1, 'UserRoles', 'Admin', 'User Roles', 2, 'User Roles', 'User roles', 'roles', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (23, 1, 'DeleteUser', 'Admin', 'Delete User', 3, 'Delete User', 'Delete a user', 'users', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
 
 INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, SHOW_ON_ALL_PAGES,
   MOD_VIEW_ROLE, MOD_EDIT_ROLE, MOD_DELETE_ROLE, MOD_MOVE_ROLE, MOD_EDIT_CONTENTS_ROLE) VALUES
@@ -66,7 +72,15 @@ INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, 
   (5, 2, 5, 2, 'In This Section', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
   (6, 2, 4, 4, 'About Us', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
   (7, 3, 4, 4, 'Members Area', 1, 0, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
-  (8, 4, 4, 4, 'Moved', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin');
+  (8, 4, 4, 4, 'Moved', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (10, 10, 7, 4, 'Sign In', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (11, 11, 8, 4, 'User', 1, 0, 'Guests;Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (20, 20, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (21, 20, 20, 4, 'Admin', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (22, 21, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (23, 21, 21, 4, 'Users', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (24, 22, 22, 4, 'User Roles', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (25, 23, 23, 4, 'Delete User', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
 
 -- HTML texts are stored HTML-encoded, as the editor saves them.
 INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES
@@ -74,3 +88,8 @@ INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES
   (6, '&lt;p&gt;LANREZO builds sites from pages and modules.&lt;/p&gt;'),
   (7, '&lt;p&gt;News for signed-in members.&lt;/p&gt;'),
   (8, '[redirect]About.aspx[/redirect]');
+
+-- The administrator: user Admin, password admin123 (Util.CreatePasswordHash of it with this salt).
+INSERT INTO ZALDANO_USER (ID, SITE_ID, USER_NAME, USER_DISPLAY_NAME, PASSWORD_HASH, SALT, EMAIL, IS_INTERNAL) VALUES
+  (1, 1, 'Admin', 'Administrator', 'E1912D61A16236F6EC20A4756E4B68405E1D3D65', 'Qk9xZw==', 'admin@127.0.0.1', 1);
+INSERT INTO ZALDANO_USER_ROLE (USER_ID, ROLE_ID) VALUES (1, 1);

@@ -53,16 +53,23 @@ namespace LANREZO.Tests
             foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
                 form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value);
             foreach (var f in fields)
-                form[FieldName(html, f.Key)] = f.Value;
+                form[FieldName(html, f.Key)] = f.Value ?? Value(html, FieldName(html, f.Key)); // null: as a checked box sends it
             if (button != null)
-            {
-                string name = FieldName(html, button);
-                Match v = Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"");
-                form[name] = v.Success ? v.Groups[1].Value : button;
-            }
+                form[FieldName(html, button)] = Value(html, FieldName(html, button));
             string action = HttpUtility.HtmlDecode(Regex.Match(html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             Last = _client.PostAsync(Url + action.TrimStart('.', '/'), new FormUrlEncodedContent(form)).Result;
             return Last.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string Value(string html, string name)
+        {
+            return HttpUtility.HtmlDecode(Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
+        /// <summary>Signs in through Login.aspx.</summary>
+        public string SignIn(string user, string password)
+        {
+            return PostBack("Login.aspx", new Dictionary<string, string> { { "User_Name", user }, { "Password", password } }, "Button1");
         }
 
         public static string FieldName(string html, string key)

@@ -29,6 +29,19 @@ namespace ASP
         }
     
         /// <summary>
+        /// The roles that Login writes into the Forms ticket become the principal's roles.
+        /// </summary>
+        protected void Application_AuthenticateRequest(object sender, EventArgs e)
+        {
+            if (Context.User != null && Context.User.Identity is FormsIdentity)
+            {
+                FormsIdentity identity = (FormsIdentity)Context.User.Identity;
+                Context.User = new GenericPrincipal(identity,
+                    identity.Ticket.UserData.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
+            }
+        }
+
+        /// <summary>
         /// Mono's error page answers 500 for every error; an HttpException keeps its own status
         /// here (403 for a page the visitor may not view), with its message.
         /// </summary>

@@ -79,7 +79,7 @@ public class Modules_Core_NewUser : System.Web.UI.UserControl
                     User_Name.ReadOnly = true;
                     User_Name.Enabled = false;
                 }
-                User_Display_Name.Text = dt.Rows[0]["USER_NAME"].ToString();
+                User_Display_Name.Text = dt.Rows[0]["USER_DISPLAY_NAME"].ToString();
                 Email.Text = dt.Rows[0]["EMAIL"].ToString();
                 if (user.Identity.IsAuthenticated)
                 {

@@ -35,6 +35,18 @@ namespace LANREZO.Web.Lib
         public DataTable ZALDANO_MOD_HTML_Select(string PageModId) { return Table("ZALDANO_MOD_HTML_Select", PageModId); }
         public DataSet ZALDANO_MOD_HTML_LEFT_MENU(string SiteURL, string PageName) { return Call("ZALDANO_MOD_HTML_LEFT_MENU", SiteURL, PageName); }
 
+        public DataSet ZALDANO_USER_AUTH(string SiteURL, string UserName) { return Call("ZALDANO_USER_AUTH", SiteURL, UserName); }
+        public DataTable ZALDANO_USER_SELECT(string SiteURL) { return Table("ZALDANO_USER_SELECT", SiteURL, DBNull.Value); }
+        public DataTable ZALDANO_USER_SELECT(string SiteURL, string UserId) { return Table("ZALDANO_USER_SELECT", SiteURL, UserId); }
+        public void ZALDANO_USER_INSERT(string UserId, string SiteURL, string UserName, string UserDisplayName, string PasswordHash, string Salt, string Email)
+        {
+            Call("ZALDANO_USER_INSERT", UserId, SiteURL, UserName, UserDisplayName, PasswordHash, Salt, Email);
+        }
+        public void ZALDANO_USER_ROLE_SAVE(string UserId, string Roles) { Call("ZALDANO_USER_ROLE_SAVE", UserId, Roles); }
+        public void ZALDANO_USER_DELETE(string SiteURL, string UserId) { Call("ZALDANO_USER_DELETE", SiteURL, UserId); }
+        public DataTable ZALDANO_ROLE_SELECT(string SiteURL) { return Table("ZALDANO_ROLE_SELECT", SiteURL, DBNull.Value); }
+        public DataTable ZALDANO_ROLE_SELECT(string SiteURL, string RoleId) { return Table("ZALDANO_ROLE_SELECT", SiteURL, RoleId); }
+
         private DataTable Table(string procedure, params object[] args)
         {
             DataSet ds = Call(procedure, args);

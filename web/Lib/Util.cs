@@ -1,5 +1,7 @@
 using System;
 using System.Configuration;
+using System.Security.Cryptography;
+using System.Web.Security;
 
 namespace LANREZO.Web.Lib
 {
@@ -43,6 +45,28 @@ namespace LANREZO.Web.Lib
         {
             int q = URI.IndexOf('?');
             return q < 0 ? string.Empty : URI.Substring(q + 1);
+        }
+
+        /// <summary>
+        /// A random salt of the given number of bytes, Base64-encoded.
+        /// </summary>
+        public static string CreateSalt(int size)
+        {
+            byte[] buffer = new byte[size];
+            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
+            {
+                rng.GetBytes(buffer);
+            }
+            return Convert.ToBase64String(buffer);
+        }
+
+        /// <summary>
+        /// The stored form of a password: SHA1 of the password followed by its salt, as
+        /// Login.VerifyPassword computes it.
+        /// </summary>
+        public static string CreatePasswordHash(string password, string salt)
+        {
+            return FormsAuthentication.HashPasswordForStoringInConfigFile(password + salt, "SHA1");
         }
 
         private static string StripQuery(string URI)
