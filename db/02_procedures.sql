@@ -7,8 +7,21 @@ CREATE FUNCTION SITE_ID_OF(p_site VARCHAR(255)) RETURNS INT READS SQL DATA
 CREATE PROCEDURE ZALDANO_SITE_SELECT(IN p_site VARCHAR(255))
   SELECT * FROM ZALDANO_SITE WHERE SITE_URL = p_site //
 
-CREATE PROCEDURE ZALDANO_PAGE_SELECT(IN p_site VARCHAR(255), IN p_page VARCHAR(100))
-  SELECT * FROM ZALDANO_PAGE WHERE SITE_ID = SITE_ID_OF(p_site) AND PAGE_NAME = p_page //
+-- One page; or, for the page name " ", every page of the site with PUBLISHED and DELETED for
+-- display, narrowed by p_filter (" and ..." conditions written for a quoted T-SQL literal, so
+-- their quotes come doubled and are undone here).
+CREATE PROCEDURE ZALDANO_PAGE_SELECT(IN p_site VARCHAR(255), IN p_page VARCHAR(100), IN p_filter VARCHAR(1000))
+BEGIN
+  IF TRIM(p_page) <> '' THEN
+    SELECT * FROM ZALDANO_PAGE WHERE SITE_ID = SITE_ID_OF(p_site) AND PAGE_NAME = p_page;
+  ELSE
+    SET @page_sql = CONCAT('SELECT *, IF(IS_PUBLISHED = 1, ''Yes'', ''No'') AS PUBLISHED, IF(IS_DELETED = 1, ''Yes'', ''No'') AS DELETED ',
+      'FROM ZALDANO_PAGE WHERE SITE_ID = ', IFNULL(SITE_ID_OF(p_site), 0), ' ', REPLACE(IFNULL(p_filter, ''), '''''', ''''), ' ORDER BY PAGE_NAME');
+    PREPARE page_stmt FROM @page_sql;
+    EXECUTE page_stmt;
+    DEALLOCATE PREPARE page_stmt;
+  END IF;
+END //
 
 CREATE PROCEDURE ZALDANO_PAGE_AUTH(IN p_site VARCHAR(255), IN p_page VARCHAR(100))
   SELECT VIEW_ROLES, ADD_ROLES, EDIT_ROLES, DELETE_ROLES, MOVE_ROLES, ADD_MODULE_ROLES
@@ -124,5 +137,95 @@ END //
 CREATE PROCEDURE ZALDANO_ROLE_SELECT(IN p_site VARCHAR(255), IN p_id INT)
   SELECT ID, ROLE_NAME, IS_INTERNAL FROM ZALDANO_ROLE
   WHERE SITE_ID = SITE_ID_OF(p_site) AND (p_id IS NULL OR ID = p_id) ORDER BY ID //
+
+-- Id 0 inserts a page; any other id updates it.
+CREATE PROCEDURE ZALDANO_PAGE_SAVE(IN p_id INT, IN p_site VARCHAR(255), IN p_name VARCHAR(100), IN p_caption VARCHAR(100),
+  IN p_title VARCHAR(255), IN p_desc VARCHAR(500), IN p_keywords VARCHAR(500), IN p_parent VARCHAR(100), IN p_published TINYINT,
+  IN p_root TINYINT, IN p_menu TINYINT, IN p_view VARCHAR(500), IN p_add VARCHAR(500), IN p_edit VARCHAR(500),
+  IN p_delete VARCHAR(500), IN p_move VARCHAR(500), IN p_add_module VARCHAR(500), IN p_deleted TINYINT,
+  IN p_load_shared TINYINT, IN p_sort INT, IN p_viewstate TINYINT)
+BEGIN
+  IF p_id = 0 THEN
+    INSERT INTO ZALDANO_PAGE (SITE_ID, PAGE_NAME, PAGE_CAPTION, META_TITLE, META_DESC, META_KEYWORDS, PARENT_PAGE_NAME,
+      IS_PUBLISHED, IS_ROOT, IS_MENU_ITEM, VIEW_ROLES, ADD_ROLES, EDIT_ROLES, DELETE_ROLES, MOVE_ROLES, ADD_MODULE_ROLES,
+      IS_DELETED, LOAD_SHARED_MODULES, PAGE_SORT, IS_VIEWSTATE_ENABLED)
+    VALUES (SITE_ID_OF(p_site), p_name, p_caption, p_title, p_desc, p_keywords, p_parent, p_published, p_root, p_menu,
+      p_view, p_add, p_edit, p_delete, p_move, p_add_module, p_deleted, p_load_shared, p_sort, p_viewstate);
+  ELSE
+    UPDATE ZALDANO_PAGE SET PAGE_NAME = p_name, PAGE_CAPTION = p_caption, META_TITLE = p_title, META_DESC = p_desc,
+      META_KEYWORDS = p_keywords, PARENT_PAGE_NAME = p_parent, IS_PUBLISHED = p_published, IS_ROOT = p_root,
+      IS_MENU_ITEM = p_menu, VIEW_ROLES = p_view, ADD_ROLES = p_add, EDIT_ROLES = p_edit, DELETE_ROLES = p_delete,
+      MOVE_ROLES = p_move, ADD_MODULE_ROLES = p_add_module, IS_DELETED = p_deleted, LOAD_SHARED_MODULES = p_load_shared,
+      PAGE_SORT = p_sort, IS_VIEWSTATE_ENABLED = p_viewstate
+    WHERE ID = p_id AND SITE_ID = SITE_ID_OF(p_site);
+  END IF;
+END //
+
+-- Marks the page deleted, or undeletes a deleted one.
+CREATE PROCEDURE ZALDANO_PAGE_DELETE(IN p_site VARCHAR(255), IN p_name VARCHAR(100))
+  UPDATE ZALDANO_PAGE SET IS_DELETED = 1 - IS_DELETED WHERE SITE_ID = SITE_ID_OF(p_site) AND PAGE_NAME = p_name //
+
+CREATE PROCEDURE ZALDANO_DIV_SELECT(IN p_site VARCHAR(255))
+  SELECT ID, DIV_NAME, DIV_SORT FROM ZALDANO_DIV WHERE SITE_ID = SITE_ID_OF(p_site) ORDER BY DIV_SORT //
+
+-- The registered controls, administration ones (p_is_admin 1) or the others.
+CREATE PROCEDURE ZALDANO_MOD_SELECT(IN p_site VARCHAR(255), IN p_is_admin TINYINT)
+  SELECT * FROM ZALDANO_MOD WHERE IS_ADMIN = p_is_admin ORDER BY MOD_FRIENDLY_NAME //
+
+-- Id 0 places a module on the page; any other id updates the placement.
+CREATE PROCEDURE ZALDANO_PAGE_MOD_SAVE(IN p_id INT, IN p_site VARCHAR(255), IN p_page VARCHAR(100), IN p_mod_id INT,
+  IN p_title VARCHAR(100), IN p_div_id INT, IN p_published TINYINT, IN p_all_pages TINYINT, IN p_view VARCHAR(500),
+  IN p_edit VARCHAR(500), IN p_delete VARCHAR(500), IN p_move VARCHAR(500), IN p_edit_contents VARCHAR(500), IN p_sort INT)
+BEGIN
+  IF p_id = 0 THEN
+    INSERT INTO ZALDANO_PAGE_MOD (PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, IS_MOD_PUBLISHED, SHOW_ON_ALL_PAGES,
+      MOD_VIEW_ROLE, MOD_EDIT_ROLE, MOD_DELETE_ROLE, MOD_MOVE_ROLE, MOD_EDIT_CONTENTS_ROLE)
+    SELECT ID, p_mod_id, p_div_id, p_title, p_sort, p_published, p_all_pages, p_view, p_edit, p_delete, p_move, p_edit_contents
+    FROM ZALDANO_PAGE WHERE SITE_ID = SITE_ID_OF(p_site) AND PAGE_NAME = p_page;
+  ELSE
+    UPDATE ZALDANO_PAGE_MOD SET MOD_ID = p_mod_id, DIV_ID = p_div_id, MOD_TITLE = p_title, MOD_SORT = p_sort,
+      IS_MOD_PUBLISHED = p_published, SHOW_ON_ALL_PAGES = p_all_pages, MOD_VIEW_ROLE = p_view, MOD_EDIT_ROLE = p_edit,
+      MOD_DELETE_ROLE = p_delete, MOD_MOVE_ROLE = p_move, MOD_EDIT_CONTENTS_ROLE = p_edit_contents
+    WHERE ID = p_id;
+  END IF;
+END //
+
+CREATE PROCEDURE ZALDANO_PAGE_MOD_SELECT_Sp(IN p_id INT)
+  SELECT ID AS PAGE_MOD_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, IS_MOD_PUBLISHED, IS_MOD_DELETED, SHOW_ON_ALL_PAGES,
+         MOD_VIEW_ROLE, MOD_EDIT_ROLE, MOD_DELETE_ROLE, MOD_MOVE_ROLE, MOD_EDIT_CONTENTS_ROLE
+  FROM ZALDANO_PAGE_MOD WHERE ID = p_id //
+
+-- Action 1 moves the module to the recycle bin, 0 brings it back, 5 removes it.
+CREATE PROCEDURE ZALDANO_PAGE_MOD_DELETE(IN p_id INT, IN p_action INT)
+BEGIN
+  IF p_action = 5 THEN
+    DELETE FROM ZALDANO_MOD_HTML WHERE PAGE_MOD_ID = p_id;
+    DELETE FROM ZALDANO_PAGE_MOD WHERE ID = p_id;
+  ELSEIF p_action IN (0, 1) THEN
+    UPDATE ZALDANO_PAGE_MOD SET IS_MOD_DELETED = p_action WHERE ID = p_id;
+  END IF;
+END //
+
+-- Id 0 adds a role; any other id renames it.
+CREATE PROCEDURE ZALDANO_ROLE_SAVE(IN p_id INT, IN p_site VARCHAR(255), IN p_name VARCHAR(50))
+BEGIN
+  IF p_id = 0 THEN
+    INSERT INTO ZALDANO_ROLE (SITE_ID, ROLE_NAME) VALUES (SITE_ID_OF(p_site), p_name);
+  ELSE
+    UPDATE ZALDANO_ROLE SET ROLE_NAME = p_name WHERE ID = p_id AND SITE_ID = SITE_ID_OF(p_site) AND IS_INTERNAL = 0;
+  END IF;
+END //
+
+CREATE PROCEDURE ZALDANO_ROLE_DELETE(IN p_site VARCHAR(255), IN p_id INT)
+BEGIN
+  DELETE UR FROM ZALDANO_USER_ROLE UR JOIN ZALDANO_ROLE R ON R.ID = UR.ROLE_ID
+  WHERE R.ID = p_id AND R.SITE_ID = SITE_ID_OF(p_site) AND R.IS_INTERNAL = 0;
+  DELETE FROM ZALDANO_ROLE WHERE ID = p_id AND SITE_ID = SITE_ID_OF(p_site) AND IS_INTERNAL = 0;
+END //
+
+-- Stores the HTML text of a module (p_title is not kept).
+CREATE PROCEDURE ZALDANO_MOD_HTML_SAVE(IN p_page_mod_id INT, IN p_title VARCHAR(100), IN p_text MEDIUMTEXT)
+  INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES (p_page_mod_id, p_text)
+  ON DUPLICATE KEY UPDATE HTML_TEXT = p_text //
 
 DELIMITER ;

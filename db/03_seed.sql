@@ -61,7 +61,17 @@ INSERT INTO ZALDANO_PAGE (ID, SITE_ID, PAGE_NAME, PARENT_PAGE_NAME, PAGE_CAPTION
   (20, 1, 'Admin', '', 'Admin', 90, 'Administration', 'Site administration', 'admin', 1, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (21, 1, 'Users', 'Admin', 'Users', 1, 'Users', 'Users', 'users', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (22, 1, 'UserRoles', 'Admin', 'User Roles', 2, 'User Roles', 'User roles', 'roles', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
-  (23, 1, 'DeleteUser', 'Admin', 'Delete User', 3, 'Delete User', 'Delete a user', 'users', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
+  (23, 1, 'DeleteUser', 'Admin', 'Delete User', 3, 'Delete User', 'Delete a user', 'users', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (30, 1, 'addPage', 'Admin', 'Add Page', 10, 'Add Page', 'Add Page', 'admin', 0, 0, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (31, 1, 'DeletePage', 'Admin', 'Delete Page', 11, 'Delete Page', 'Delete Page', 'admin', 0, 0, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (32, 1, 'Pages', 'Admin', 'Pages', 12, 'Pages', 'Pages', 'admin', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (33, 1, 'AddModule', 'Admin', 'Add Module', 13, 'Add Module', 'Add Module', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (34, 1, 'DeletePageModule', 'Admin', 'Delete Page Module', 14, 'Delete Page Module', 'Delete Page Module', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (35, 1, 'JMDHTMLEdit', 'Admin', 'Edit HTML', 15, 'Edit HTML', 'Edit HTML', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (36, 1, 'Roles', 'Admin', 'Roles', 16, 'Roles', 'Roles', 'admin', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (37, 1, 'AddRole', 'Admin', 'Add Role', 17, 'Add Role', 'Add Role', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (38, 1, 'DeleteRole', 'Admin', 'Delete Role', 18, 'Delete Role', 'Delete Role', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (39, 1, 'FileManager', 'Admin', 'Files', 19, 'Files', 'Files', 'admin', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
 
 INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, SHOW_ON_ALL_PAGES,
   MOD_VIEW_ROLE, MOD_EDIT_ROLE, MOD_DELETE_ROLE, MOD_MOVE_ROLE, MOD_EDIT_CONTENTS_ROLE) VALUES
@@ -80,7 +90,20 @@ INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, 
   (22, 21, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (23, 21, 21, 4, 'Users', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (24, 22, 22, 4, 'User Roles', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
-  (25, 23, 23, 4, 'Delete User', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
+  (25, 23, 23, 4, 'Delete User', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (30, 30, 25, 4, 'Add Page', 2, 0, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (31, 31, 26, 4, 'Delete Page', 2, 0, 'Registered', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (32, 32, 27, 4, 'Pages', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (33, 33, 28, 4, 'Add Module', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (34, 34, 29, 4, 'Delete Page Module', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (35, 35, 6, 4, 'Edit HTML', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (36, 36, 30, 4, 'Roles', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (37, 37, 31, 4, 'Add Role', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (38, 38, 32, 4, 'Delete Role', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (39, 39, 33, 4, 'Files', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (40, 32, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (41, 36, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (42, 39, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
 
 -- HTML texts are stored HTML-encoded, as the editor saves them.
 INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES

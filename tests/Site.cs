@@ -13,19 +13,22 @@ namespace LANREZO.Tests
 {
     /// <summary>
     /// The site started by run.sh: HTTP requests as a browser makes them (cookies kept, redirects
-    /// not followed), and the database behind it.
+    /// not followed, forms posted with what their controls hold), and the database behind it.
     /// </summary>
     public class Site
     {
         public const string Url = "http://127.0.0.1:8080/";
         public const string Db = "Server=127.0.0.1;Port=3307;Database=lanrezo;User ID=lanrezo;Password=lanrezo;Treat Tiny As Boolean=false";
+        /// <summary>A field value that unchecks a box.</summary>
+        public const string Off = "\0off";
 
         private readonly HttpClient _client;
+        public readonly CookieContainer Cookies = new CookieContainer();
         public HttpResponseMessage Last;
 
         public Site()
         {
-            _client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
+            _client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Cookies });
             _client.Timeout = TimeSpan.FromMinutes(3);
         }
 
@@ -37,33 +40,65 @@ namespace LANREZO.Tests
 
         public string Location { get { return Last.Headers.Location == null ? null : Last.Headers.Location.ToString(); } }
 
-        /// <summary>
-        /// Opens the page, fills the inputs whose names end with "$" + key, and posts the form
-        /// as the named button (by its id's end) sends it.
-        /// </summary>
         public string PostBack(string path, IDictionary<string, string> fields, string button)
         {
-            string html = Get(path);
-            return Submit(html, fields, button);
+            return Submit(Get(path), fields, button);
         }
 
-        public string Submit(string html, IDictionary<string, string> fields, string button)
+        /// <summary>
+        /// Posts the page's form as a browser does, with the inputs whose names end with "$" + key
+        /// set (null checks a box, Off unchecks it), as the named button, and with a file if given.
+        /// </summary>
+        public string Submit(string html, IDictionary<string, string> fields, string button, string fileField = null, string fileName = null, byte[] file = null)
         {
             var form = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
-                form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value);
+            foreach (Match m in Regex.Matches(html, "<input([^>]*)>"))
+            {
+                string a = m.Groups[1].Value, type = Attr(a, "type"), name = Attr(a, "name");
+                if (name == null || type == "submit" || type == "file" || ((type == "checkbox" || type == "radio") && !a.Contains("checked")))
+                    continue;
+                form[name] = Attr(a, "value") ?? (type == "checkbox" ? "on" : "");
+            }
+            foreach (Match m in Regex.Matches(html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match o = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+                if (!o.Success) o = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
+                if (o.Success) form[m.Groups[1].Value] = HttpUtility.HtmlDecode(o.Groups[1].Value);
+            }
+            foreach (Match m in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+                form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value).TrimStart('\r', '\n');
             foreach (var f in fields)
-                form[FieldName(html, f.Key)] = f.Value ?? Value(html, FieldName(html, f.Key)); // null: as a checked box sends it
+            {
+                string name = FieldName(html, f.Key);
+                if (f.Value == Off) form.Remove(name);
+                else form[name] = f.Value ?? Value(html, name) ?? "on";
+            }
             if (button != null)
                 form[FieldName(html, button)] = Value(html, FieldName(html, button));
+
             string action = HttpUtility.HtmlDecode(Regex.Match(html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-            Last = _client.PostAsync(Url + action.TrimStart('.', '/'), new FormUrlEncodedContent(form)).Result;
+            HttpContent content = new FormUrlEncodedContent(form);
+            if (file != null)
+            {
+                var multipart = new MultipartFormDataContent();
+                foreach (var f in form) multipart.Add(new StringContent(f.Value), f.Key);
+                multipart.Add(new ByteArrayContent(file), FieldName(html, fileField), fileName);
+                content = multipart;
+            }
+            Last = _client.PostAsync(Url + action.TrimStart('.', '/'), content).Result;
             return Last.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string Attr(string tag, string attribute)
+        {
+            Match m = Regex.Match(tag, "\\b" + attribute + "=\"([^\"]*)\"");
+            return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
         private static string Value(string html, string name)
         {
-            return HttpUtility.HtmlDecode(Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+            Match m = Regex.Match(html, "<[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
+            return m.Success ? Attr(m.Value, "value") : null;
         }
 
         /// <summary>Signs in through Login.aspx.</summary>

@@ -27,7 +27,11 @@ namespace LANREZO.Web.Lib
         }
 
         public DataTable ZALDANO_SITE_SELECT(string SiteURL) { return Table("ZALDANO_SITE_SELECT", SiteURL); }
-        public DataTable ZALDANO_PAGE_SELECT(string SiteURL, string PageName) { return Table("ZALDANO_PAGE_SELECT", SiteURL, PageName); }
+        public DataTable ZALDANO_PAGE_SELECT(string SiteURL, string PageName) { return Table("ZALDANO_PAGE_SELECT", SiteURL, PageName, string.Empty); }
+        /// <summary>
+        /// PageName " " lists every page of the site, narrowed by Filter (" and ..." conditions).
+        /// </summary>
+        public DataTable ZALDANO_PAGE_SELECT(string SiteURL, string PageName, string Filter) { return Table("ZALDANO_PAGE_SELECT", SiteURL, PageName, Filter); }
         public DataTable ZALDANO_PAGE_AUTH(string SiteURL, string PageName) { return Table("ZALDANO_PAGE_AUTH", SiteURL, PageName); }
         public DataSet ZALDANO_LOAD_MODS(string SiteURL, string PageName) { return Call("ZALDANO_LOAD_MODS", SiteURL, PageName); }
         public DataTable ZALDANO_MAIN_MENU(string SiteURL) { return Table("ZALDANO_MAIN_MENU", SiteURL); }
@@ -46,6 +50,33 @@ namespace LANREZO.Web.Lib
         public void ZALDANO_USER_DELETE(string SiteURL, string UserId) { Call("ZALDANO_USER_DELETE", SiteURL, UserId); }
         public DataTable ZALDANO_ROLE_SELECT(string SiteURL) { return Table("ZALDANO_ROLE_SELECT", SiteURL, DBNull.Value); }
         public DataTable ZALDANO_ROLE_SELECT(string SiteURL, string RoleId) { return Table("ZALDANO_ROLE_SELECT", SiteURL, RoleId); }
+
+        public void ZALDANO_PAGE_SAVE(string PageId, string SiteURL, string PageName, string PageCaption, string MetaTitle, string MetaDesc,
+            string MetaKeywords, string ParentPageName, string IsPublished, string IsRoot, string IsMenuItem, string ViewRoles, string AddRoles,
+            string EditRoles, string DeleteRoles, string MoveRoles, string AddModuleRoles, string IsDeleted, string LoadSharedModules,
+            string PageSort, string IsViewStateEnabled)
+        {
+            Call("ZALDANO_PAGE_SAVE", PageId, SiteURL, PageName, PageCaption, MetaTitle, MetaDesc, MetaKeywords, ParentPageName, IsPublished, IsRoot,
+                IsMenuItem, ViewRoles, AddRoles, EditRoles, DeleteRoles, MoveRoles, AddModuleRoles, IsDeleted, LoadSharedModules, PageSort, IsViewStateEnabled);
+        }
+        public void ZALDANO_PAGE_DELETE(string SiteURL, string PageName) { Call("ZALDANO_PAGE_DELETE", SiteURL, PageName); }
+        public DataTable ZALDANO_DIV_SELECT(string SiteURL) { return Table("ZALDANO_DIV_SELECT", SiteURL); }
+        public DataTable ZALDANO_MOD_SELECT(string SiteURL, string IsAdmin) { return Table("ZALDANO_MOD_SELECT", SiteURL, IsAdmin); }
+        public void ZALDANO_PAGE_MOD_SAVE(string PageModId, string SiteURL, string PageName, string ModId, string ModTitle, string DivId,
+            string IsPublished, string ShowOnAllPages, string ViewRoles, string EditRoles, string DeleteRoles, string MoveRoles,
+            string EditContentsRoles, string ModSort)
+        {
+            Call("ZALDANO_PAGE_MOD_SAVE", PageModId, SiteURL, PageName, ModId, ModTitle, DivId, IsPublished, ShowOnAllPages, ViewRoles,
+                EditRoles, DeleteRoles, MoveRoles, EditContentsRoles, ModSort);
+        }
+        public DataTable ZALDANO_PAGE_MOD_SELECT_Sp(string PageModId) { return Table("ZALDANO_PAGE_MOD_SELECT_Sp", PageModId); }
+        /// <summary>
+        /// Action "1" moves the module to the recycle bin, "0" brings it back, "5" removes it.
+        /// </summary>
+        public void ZALDANO_PAGE_MOD_DELETE(string PageModId, string Action) { Call("ZALDANO_PAGE_MOD_DELETE", PageModId, Action); }
+        public void ZALDANO_ROLE_SAVE(string RoleId, string SiteURL, string RoleName) { Call("ZALDANO_ROLE_SAVE", RoleId, SiteURL, RoleName); }
+        public void ZALDANO_ROLE_DELETE(string SiteURL, string RoleId) { Call("ZALDANO_ROLE_DELETE", SiteURL, RoleId); }
+        public void ZALDANO_MOD_HTML_SAVE(string PageModId, string HtmlTitle, string HtmlText) { Call("ZALDANO_MOD_HTML_SAVE", PageModId, HtmlTitle, HtmlText); }
 
         private DataTable Table(string procedure, params object[] args)
         {

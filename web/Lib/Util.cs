@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.Security.Cryptography;
 using System.Web.Security;
 
@@ -67,6 +69,24 @@ namespace LANREZO.Web.Lib
         public static string CreatePasswordHash(string password, string salt)
         {
             return FormsAuthentication.HashPasswordForStoringInConfigFile(password + salt, "SHA1");
+        }
+
+        /// <summary>
+        /// The names of the folder's files with one of the extensions whose names contain the
+        /// search text, joined with ";".
+        /// </summary>
+        public static string GetFileNames(string folder, string[] extensions, string search)
+        {
+            List<string> names = new List<string>();
+            foreach (string file in Directory.GetFiles(folder))
+            {
+                string name = Path.GetFileName(file);
+                if (Array.IndexOf(extensions, Path.GetExtension(name).ToLower()) >= 0
+                    && name.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0)
+                    names.Add(name);
+            }
+            names.Sort(StringComparer.OrdinalIgnoreCase);
+            return string.Join(";", names.ToArray());
         }
 
         private static string StripQuery(string URI)
