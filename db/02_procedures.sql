@@ -228,4 +228,70 @@ CREATE PROCEDURE ZALDANO_MOD_HTML_SAVE(IN p_page_mod_id INT, IN p_title VARCHAR(
   INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES (p_page_mod_id, p_text)
   ON DUPLICATE KEY UPDATE HTML_TEXT = p_text //
 
+-- The site's forms.
+CREATE PROCEDURE ZALDANO_OBJ_SELECT_TABLES(IN p_site VARCHAR(255))
+  SELECT * FROM ZALDANO_OBJ WHERE SITE_ID = SITE_ID_OF(p_site) ORDER BY OBJ_NAME //
+
+CREATE PROCEDURE ZALDANO_OBJ_SELECT(IN p_id INT)
+  SELECT * FROM ZALDANO_OBJ WHERE ID = p_id //
+
+-- Id 0 adds a form and creates its data table, with an auto-numbered ID column; any other id
+-- updates it. Name and description come with their quotes doubled, which is undone here.
+CREATE PROCEDURE ZALDANO_OBJ_SAVE(IN p_id INT, IN p_site VARCHAR(255), IN p_name VARCHAR(100), IN p_is_form TINYINT,
+  IN p_desc VARCHAR(1000), IN p_is_internal TINYINT, IN p_is_active TINYINT)
+BEGIN
+  SET p_name = REPLACE(p_name, '''''', ''''), p_desc = REPLACE(p_desc, '''''', '''');
+  IF p_id = 0 THEN
+    INSERT INTO ZALDANO_OBJ (SITE_ID, OBJ_NAME, OBJ_DESC, IS_FORM, IS_INTERNAL, IS_ACTIVE)
+    VALUES (SITE_ID_OF(p_site), p_name, p_desc, p_is_form, p_is_internal, p_is_active);
+    SET p_id = LAST_INSERT_ID();
+    UPDATE ZALDANO_OBJ SET TABLE_NAME = CONCAT('ZALDANO_DATA_', p_id) WHERE ID = p_id;
+    SET @obj_sql = CONCAT('CREATE TABLE ZALDANO_DATA_', p_id, ' (ID INT AUTO_INCREMENT PRIMARY KEY)');
+    PREPARE obj_stmt FROM @obj_sql;
+    EXECUTE obj_stmt;
+    DEALLOCATE PREPARE obj_stmt;
+  ELSE
+    UPDATE ZALDANO_OBJ SET OBJ_NAME = p_name, OBJ_DESC = p_desc, IS_FORM = p_is_form, IS_INTERNAL = p_is_internal,
+      IS_ACTIVE = p_is_active WHERE ID = p_id AND SITE_ID = SITE_ID_OF(p_site);
+  END IF;
+END //
+
+-- The form's columns with their type names, and the form's name and description on each row.
+CREATE PROCEDURE ZALDANO_COL_SELECT_COLUMNS(IN p_obj_id INT)
+  SELECT C.*, T.COL_TYPE, O.OBJ_NAME, O.OBJ_DESC FROM ZALDANO_COL C
+  JOIN ZALDANO_COL_TYPE T ON T.ID = C.ZALDANO_COL_TYPE_ID JOIN ZALDANO_OBJ O ON O.ID = C.OBJ_ID
+  WHERE C.OBJ_ID = p_obj_id ORDER BY C.ID //
+
+CREATE PROCEDURE ZALDANO_COL_SELECT_COL(IN p_id INT)
+  SELECT C.*, T.COL_TYPE FROM ZALDANO_COL C JOIN ZALDANO_COL_TYPE T ON T.ID = C.ZALDANO_COL_TYPE_ID WHERE C.ID = p_id //
+
+CREATE PROCEDURE ZALDANO_COL_TYPE_SELECT(IN p_site VARCHAR(255))
+  SELECT ID, COL_TYPE FROM ZALDANO_COL_TYPE ORDER BY ID //
+
+-- Id 0 adds a column to the form and to its data table; any other id updates it, renaming the
+-- data table's column with it. Values come with their quotes doubled, which is undone here.
+CREATE PROCEDURE ZALDANO_COL_SAVE(IN p_id INT, IN p_obj_id INT, IN p_name VARCHAR(64), IN p_caption VARCHAR(100),
+  IN p_desc VARCHAR(1000), IN p_type_id INT, IN p_ext_data VARCHAR(4000))
+BEGIN
+  DECLARE v_table VARCHAR(64) DEFAULT (SELECT TABLE_NAME FROM ZALDANO_OBJ WHERE ID = p_obj_id);
+  DECLARE v_old VARCHAR(64) DEFAULT (SELECT ZALDANO_COL_NAME FROM ZALDANO_COL WHERE ID = p_id);
+  SET p_name = REPLACE(REPLACE(p_name, '''''', ''''), '`', ''), p_caption = REPLACE(p_caption, '''''', ''''),
+      p_desc = REPLACE(p_desc, '''''', '''');
+  IF p_id = 0 THEN
+    INSERT INTO ZALDANO_COL (OBJ_ID, ZALDANO_COL_NAME, ZALDANO_COL_CAPTION, ZALDANO_COL_DESC, ZALDANO_COL_TYPE_ID, COL_EXT_DATA)
+    VALUES (p_obj_id, p_name, p_caption, p_desc, p_type_id, p_ext_data);
+    SET @col_sql = CONCAT('ALTER TABLE `', v_table, '` ADD COLUMN `', p_name, '` TEXT NULL');
+  ELSE
+    UPDATE ZALDANO_COL SET ZALDANO_COL_NAME = p_name, ZALDANO_COL_CAPTION = p_caption, ZALDANO_COL_DESC = p_desc,
+      ZALDANO_COL_TYPE_ID = p_type_id, COL_EXT_DATA = p_ext_data WHERE ID = p_id;
+    SET @col_sql = CONCAT('ALTER TABLE `', v_table, '` CHANGE COLUMN `', v_old, '` `', p_name, '` TEXT NULL');
+  END IF;
+  PREPARE col_stmt FROM @col_sql;
+  EXECUTE col_stmt;
+  DEALLOCATE PREPARE col_stmt;
+END //
+
+CREATE PROCEDURE ZALDANO_GET_TABLE_NAME(IN p_site VARCHAR(255), IN p_obj_id INT)
+  SELECT TABLE_NAME AS Table_Name FROM ZALDANO_OBJ WHERE ID = p_obj_id AND SITE_ID = SITE_ID_OF(p_site) //
+
 DELIMITER ;

@@ -71,7 +71,12 @@ INSERT INTO ZALDANO_PAGE (ID, SITE_ID, PAGE_NAME, PARENT_PAGE_NAME, PAGE_CAPTION
   (36, 1, 'Roles', 'Admin', 'Roles', 16, 'Roles', 'Roles', 'admin', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (37, 1, 'AddRole', 'Admin', 'Add Role', 17, 'Add Role', 'Add Role', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (38, 1, 'DeleteRole', 'Admin', 'Delete Role', 18, 'Delete Role', 'Delete Role', 'admin', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
-  (39, 1, 'FileManager', 'Admin', 'Files', 19, 'Files', 'Files', 'admin', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
+  (39, 1, 'FileManager', 'Admin', 'Files', 19, 'Files', 'Files', 'admin', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (50, 1, 'BrowseForms', 'Admin', 'Forms', 20, 'Forms', 'Forms', 'forms', 0, 1, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (51, 1, 'NewForm', 'Admin', 'Form', 21, 'Form', 'Add or edit a form', 'forms', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (52, 1, 'BrowseCols', 'Admin', 'Form Columns', 22, 'Form Columns', 'The columns of a form', 'forms', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (53, 1, 'NewCol', 'Admin', 'Form Column', 23, 'Form Column', 'Add or edit a column', 'forms', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (54, 1, 'NewRecord', 'Admin', 'Form Data', 24, 'Form Data', 'Enter a record', 'forms', 0, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
 
 INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, SHOW_ON_ALL_PAGES,
   MOD_VIEW_ROLE, MOD_EDIT_ROLE, MOD_DELETE_ROLE, MOD_MOVE_ROLE, MOD_EDIT_CONTENTS_ROLE) VALUES
@@ -103,7 +108,13 @@ INSERT INTO ZALDANO_PAGE_MOD (ID, PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_SORT, 
   (39, 39, 33, 4, 'Files', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (40, 32, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
   (41, 36, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
-  (42, 39, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
+  (42, 39, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (50, 50, 40, 4, 'Forms', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (51, 51, 41, 4, 'Form', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (52, 52, 42, 4, 'Form Columns', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (53, 53, 43, 4, 'Form Column', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (54, 54, 44, 4, 'Form Data', 2, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin'),
+  (55, 50, 5, 2, 'Administration', 1, 0, 'Admin', 'Admin', 'Admin', 'Admin', 'Admin');
 
 -- HTML texts are stored HTML-encoded, as the editor saves them.
 INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES
@@ -116,3 +127,8 @@ INSERT INTO ZALDANO_MOD_HTML (PAGE_MOD_ID, HTML_TEXT) VALUES
 INSERT INTO ZALDANO_USER (ID, SITE_ID, USER_NAME, USER_DISPLAY_NAME, PASSWORD_HASH, SALT, EMAIL, IS_INTERNAL) VALUES
   (1, 1, 'Admin', 'Administrator', 'E1912D61A16236F6EC20A4756E4B68405E1D3D65', 'Qk9xZw==', 'admin@127.0.0.1', 1);
 INSERT INTO ZALDANO_USER_ROLE (USER_ID, ROLE_ID) VALUES (1, 1);
+
+-- The form designer's column types.
+INSERT INTO ZALDANO_COL_TYPE (ID, COL_TYPE) VALUES
+  (1, 'SingleLine'), (2, 'MultiLine'), (3, 'Number'), (4, 'Money'), (5, 'DateTime'), (6, 'CheckBox'),
+  (7, 'CheckBoxList'), (8, 'ComboBox'), (9, 'ListBox'), (10, 'RadioButton'), (11, 'Lookup');

@@ -59,7 +59,7 @@ namespace LANREZO.Tests
                     continue;
                 form[name] = Attr(a, "value") ?? (type == "checkbox" ? "on" : "");
             }
-            foreach (Match m in Regex.Matches(html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            foreach (Match m in Regex.Matches(html, "<select[^>]*?name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
             {
                 Match o = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
                 if (!o.Success) o = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");

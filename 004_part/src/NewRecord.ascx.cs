@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using LANREZO.Web.Lib;
 
 public partial class Modules_Forms_BrowseRecords : System.Web.UI.UserControl
 {

@@ -78,6 +78,38 @@ namespace LANREZO.Web.Lib
         public void ZALDANO_ROLE_DELETE(string SiteURL, string RoleId) { Call("ZALDANO_ROLE_DELETE", SiteURL, RoleId); }
         public void ZALDANO_MOD_HTML_SAVE(string PageModId, string HtmlTitle, string HtmlText) { Call("ZALDANO_MOD_HTML_SAVE", PageModId, HtmlTitle, HtmlText); }
 
+        public DataTable ZALDANO_OBJ_SELECT_TABLES(string SiteURL) { return Table("ZALDANO_OBJ_SELECT_TABLES", SiteURL); }
+        public DataTable ZALDANO_OBJ_SELECT(string ObjId) { return Table("ZALDANO_OBJ_SELECT", ObjId); }
+        public void ZALDANO_OBJ_SAVE(string ObjId, string SiteURL, string ObjName, string IsForm, string ObjDesc, string IsInternal, string IsActive)
+        {
+            Call("ZALDANO_OBJ_SAVE", ObjId, SiteURL, ObjName, IsForm, ObjDesc, IsInternal, IsActive);
+        }
+        public DataTable ZALDANO_COL_SELECT_COLUMNS(string ObjId) { return Table("ZALDANO_COL_SELECT_COLUMNS", ObjId); }
+        public DataTable ZALDANO_COL_SELECT_COL(string ColId) { return Table("ZALDANO_COL_SELECT_COL", ColId); }
+        public DataTable ZALDANO_COL_TYPE_SELECT(string SiteURL) { return Table("ZALDANO_COL_TYPE_SELECT", SiteURL); }
+        public void ZALDANO_COL_SAVE(string ColId, string ObjId, string ColName, string ColCaption, string ColDesc, string ColTypeId, string ColExtData)
+        {
+            Call("ZALDANO_COL_SAVE", ColId, ObjId, ColName, ColCaption, ColDesc, ColTypeId, ColExtData);
+        }
+        public DataTable ZALDANO_GET_TABLE_NAME(string SiteURL, string ObjId) { return Table("ZALDANO_GET_TABLE_NAME", SiteURL, ObjId); }
+
+        /// <summary>
+        /// The named columns (a column list, as given) of every row of a form's data table.
+        /// </summary>
+        public DataTable DynamicTableSelect(string TableName, string Columns)
+        {
+            DataSet ds = Run(string.Format("SELECT {0} FROM {1}", Columns, TableName));
+            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
+
+        /// <summary>
+        /// Runs SQL that the caller built, as it is.
+        /// </summary>
+        public void ExecuteSql(string Sql)
+        {
+            Run(Sql);
+        }
+
         private DataTable Table(string procedure, params object[] args)
         {
             DataSet ds = Call(procedure, args);
@@ -89,17 +121,21 @@ namespace LANREZO.Web.Lib
         /// </summary>
         private DataSet Call(string procedure, params object[] args)
         {
+            string[] names = new string[args.Length];
+            for (int i = 0; i < args.Length; i++) names[i] = "@p" + i;
+            return Run(string.Format("CALL {0}({1})", procedure, string.Join(",", names)), args);
+        }
+
+        /// <summary>
+        /// Runs the SQL with the arguments as @p0, @p1, ... and returns every result set it gives.
+        /// </summary>
+        private DataSet Run(string sql, params object[] args)
+        {
             DataSet ds = new DataSet();
             using (MySqlConnection cn = new MySqlConnection(_connectionString))
-            using (MySqlCommand cmd = cn.CreateCommand())
+            using (MySqlCommand cmd = new MySqlCommand(sql, cn))
             {
-                string[] names = new string[args.Length];
-                for (int i = 0; i < args.Length; i++)
-                {
-                    names[i] = "@p" + i;
-                    cmd.Parameters.AddWithValue(names[i], args[i]);
-                }
-                cmd.CommandText = string.Format("CALL {0}({1})", procedure, string.Join(",", names));
+                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
                 new MySqlDataAdapter(cmd).Fill(ds);
             }
             return ds;

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
 using System.Web.Security;
+using System.Xml.Linq;
 
 namespace LANREZO.Web.Lib
 {
@@ -87,6 +88,60 @@ namespace LANREZO.Web.Lib
             }
             names.Sort(StringComparer.OrdinalIgnoreCase);
             return string.Join(";", names.ToArray());
+        }
+
+        // The options of a form column (COL_EXT_DATA) are the attributes of one <Options /> element.
+
+        public static string SingleLineOptionsToDb(bool required, string maxLength)
+        {
+            return OptionsToDb("Required", required.ToString(), "MaxLength", maxLength);
+        }
+
+        public static string MultiLineOptionsToDb(bool required, string totalLines)
+        {
+            return OptionsToDb("Required", required.ToString(), "TotalLines", totalLines);
+        }
+
+        public static string CheckBoxOptionsToDb(string defaultValue)
+        {
+            return OptionsToDb("Default", defaultValue);
+        }
+
+        /// <summary>
+        /// The list's items are kept joined with ";", as NewRecord splits them.
+        /// </summary>
+        public static string ListOptionsToDb(bool required, string items, string defaultValue)
+        {
+            return OptionsToDb("Required", required.ToString(), "Items", items, "Default", defaultValue);
+        }
+
+        public static string LookupOptionsToDb(bool required, string source, string field)
+        {
+            return OptionsToDb("Required", required.ToString(), "Source", source, "Field", field);
+        }
+
+        public static bool IsRequired(string options) { return Option(options, "Required") == bool.TrueString; }
+        public static string TextMaxLength(string options) { return Option(options, "MaxLength"); }
+        public static string TextTotalLines(string options) { return Option(options, "TotalLines"); }
+        public static string CheckBoxDefault(string options) { return Option(options, "Default") == bool.TrueString ? "True" : "False"; }
+        public static string ListItems(string options) { return Option(options, "Items"); }
+        public static string ListDefault(string options) { return Option(options, "Default"); }
+        public static string LookupSource(string options) { return Option(options, "Source"); }
+        public static string LookupField(string options) { return Option(options, "Field"); }
+
+        private static string OptionsToDb(params string[] namesAndValues)
+        {
+            XElement element = new XElement("Options");
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                element.SetAttributeValue(namesAndValues[i], namesAndValues[i + 1] ?? string.Empty);
+            return element.ToString();
+        }
+
+        private static string Option(string options, string name)
+        {
+            if (!options.StartsWith("<Options")) return string.Empty;
+            XAttribute attribute = XElement.Parse(options).Attribute(name);
+            return attribute == null ? string.Empty : attribute.Value;
         }
 
         private static string StripQuery(string URI)

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="Modules_Forms_DeleteForm" %>
+<p>Delete Form</p>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="Modules_Forms_DeleteRecord" %>
+<p>Delete Record</p>
