@@ -6,20 +6,6 @@ using System.Collections.Generic;
 
 using LANREZO.CJ.Lib.CJ.SupportService;
 using LANREZO.CJ.Lib.CJ.ProductSearchService;
-using LANREZO.CJ.Lib.CJ.AuthenticationService;
-using LANREZO.CJ.Lib.CJ.AdvertiserLookupService;
-using LANREZO.CJ.Lib.CJ.BannerSearchService;
-using LANREZO.CJ.Lib.CJ.CreativeReportService;
-using LANREZO.CJ.Lib.CJ.CreativeSearchService;
-using LANREZO.CJ.Lib.CJ.EventReportService;
-using LANREZO.CJ.Lib.CJ.EventSearchService;
-using LANREZO.CJ.Lib.CJ.LinkPlacementService;
-using LANREZO.CJ.Lib.CJ.LinkPlacementCopyService;
-using LANREZO.CJ.Lib.CJ.POSServices;
-using LANREZO.CJ.Lib.CJ.ProductListService;
-using LANREZO.CJ.Lib.CJ.ProductReportService;
-using LANREZO.CJ.Lib.CJ.RSSService;
-using LANREZO.CJ.Lib.CJ.TextLinkAdService;
 using LANREZO.CJ.Lib.CJ.LinkSearchService; 
 
 namespace LANREZO.CJ.Lib
