@@ -17,13 +17,6 @@ namespace LANREZO.Tests
             return site;
         }
 
-        private static Dictionary<string, string> Fields(params string[] pairs)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
-            return d;
-        }
-
         private static void DeletePages(string pattern)
         {
             Site.Scalar("DELETE FROM ZALDANO_MOD_HTML WHERE PAGE_MOD_ID IN (SELECT M.ID FROM ZALDANO_PAGE_MOD M JOIN ZALDANO_PAGE P ON P.ID = M.PAGE_ID WHERE P.PAGE_NAME LIKE @p0)", pattern);
@@ -37,11 +30,11 @@ namespace LANREZO.Tests
             var admin = Admin();
             try
             {
-                string html = admin.PostBack("addPage.aspx?Parent_Page=Default", Fields("Page_Name", "", "Page_Caption", "", "Meta_Title", "", "Meta_Desc", "", "Meta_Keywords", ""), "Button1");
+                string html = admin.PostBack("addPage.aspx?Parent_Page=Default", Site.Fields("Page_Name", "", "Page_Caption", "", "Meta_Title", "", "Meta_Desc", "", "Meta_Keywords", ""), "Button1");
                 foreach (string message in new[] { "Page Name is required.", "Page Caption is required.", "Meta Title is required.", "Meta Description is required.", "Meta Keywords is required." })
                     Assert.Contains(message, html);
 
-                admin.PostBack("addPage.aspx?Parent_Page=Default", Fields("Page_Name", "TNews", "Page_Caption", "Latest News", "Meta_Title", "News Title", "Meta_Desc", "d", "Meta_Keywords", "k", "Is_Root", null), "Button1");
+                admin.PostBack("addPage.aspx?Parent_Page=Default", Site.Fields("Page_Name", "TNews", "Page_Caption", "Latest News", "Meta_Title", "News Title", "Meta_Desc", "d", "Meta_Keywords", "k", "Is_Root", null), "Button1");
                 Assert.Equal("/TNews.aspx", admin.Location);
                 html = admin.Get("TNews.aspx");
                 Assert.Contains("News Title", html);
@@ -51,14 +44,14 @@ namespace LANREZO.Tests
                 html = admin.Get("addPage.aspx?Parent_Page=TNews,Page_Edit=True");
                 Assert.Contains("Edit Page: Latest News", html);
                 Assert.Contains("value=\"News Title\"", html);
-                Assert.Contains("Page Order must be a numeric value.", admin.Submit(html, Fields("Page_Sort", "abc"), "Button1"));
-                admin.Submit(admin.Get("addPage.aspx?Parent_Page=TNews,Page_Edit=True"), Fields("Page_Caption", "Old News", "Is_Menu_Item", Site.Off), "Button1");
+                Assert.Contains("Page Order must be a numeric value.", admin.Submit(html, Site.Fields("Page_Sort", "abc"), "Button1"));
+                admin.Submit(admin.Get("addPage.aspx?Parent_Page=TNews,Page_Edit=True"), Site.Fields("Page_Caption", "Old News", "Is_Menu_Item", Site.Off), "Button1");
                 Assert.Equal("/TNews.aspx", admin.Location);
                 html = admin.Get("Default.aspx");
                 Assert.DoesNotContain("TNews.aspx", html);
 
-                admin.Submit(admin.Get("addPage.aspx?Parent_Page=TNews,Page_Edit=True"), Fields("Is_Menu_Item", null), "Button1");
-                admin.PostBack("DeletePage.aspx?Page_Name=TNews", Fields(), "Button1");
+                admin.Submit(admin.Get("addPage.aspx?Parent_Page=TNews,Page_Edit=True"), Site.Fields("Is_Menu_Item", null), "Button1");
+                admin.PostBack("DeletePage.aspx?Page_Name=TNews", Site.Fields(), "Button1");
                 Assert.Equal("/Default.aspx", admin.Location);
                 Assert.DoesNotContain("TNews.aspx", admin.Get("Default.aspx"));
             }
@@ -74,7 +67,7 @@ namespace LANREZO.Tests
             var member = new Site();
             try
             {
-                member.PostBack("NewUser.aspx", Fields("User_Name", "tplain", "User_Display_Name", "Plain", "Password", "pw1", "PasswordConfirm", "pw1", "Email", "p@x"), "Button1");
+                member.PostBack("NewUser.aspx", Site.Fields("User_Name", "tplain", "User_Display_Name", "Plain", "Password", "pw1", "PasswordConfirm", "pw1", "Email", "p@x"), "Button1");
                 member.SignIn("tplain", "pw1");
                 Assert.DoesNotContain("addPage.aspx", member.Get("Default.aspx"));
                 var expected = new Dictionary<string, HttpStatusCode>
@@ -109,10 +102,10 @@ namespace LANREZO.Tests
                 string html = admin.Get("Pages.aspx");
                 Assert.Contains("TDraft", rows(html));
                 Assert.Matches("<Td>TGone</Td>\\s*<Td>Yes</Td>\\s*<Td>Yes</Td>", html);
-                Assert.DoesNotContain("TDraft", rows(admin.Submit(html, Fields("DropDownList1", "P"), null)));
-                Assert.Equal("TDraft", rows(admin.Submit(html, Fields("DropDownList1", "U"), null)));
-                Assert.Equal("TGone", rows(admin.Submit(html, Fields("DropDownList1", "D"), null)));
-                Assert.Equal("DeleteUser,NewUser,UserRoles,Users", rows(admin.Submit(html, Fields("txtSearch", "us'er"), "Button2")));
+                Assert.DoesNotContain("TDraft", rows(admin.Submit(html, Site.Fields("DropDownList1", "P"), null)));
+                Assert.Equal("TDraft", rows(admin.Submit(html, Site.Fields("DropDownList1", "U"), null)));
+                Assert.Equal("TGone", rows(admin.Submit(html, Site.Fields("DropDownList1", "D"), null)));
+                Assert.Equal("DeleteUser,NewUser,UserRoles,Users", rows(admin.Submit(html, Site.Fields("txtSearch", "us'er"), "Button2")));
             }
             finally
             {
@@ -131,12 +124,12 @@ namespace LANREZO.Tests
                 string html = admin.Get("AddModule.aspx?Page_Name=TMods");
                 Assert.Contains(">HTML Text</option>", html);
                 Assert.DoesNotContain(">Add Page</option>", html);
-                string adminList = admin.Submit(html, Fields("Show_Admin", null), null);
+                string adminList = admin.Submit(html, Site.Fields("Show_Admin", null), null);
                 Assert.Contains(">Add Page</option>", adminList);
                 Assert.DoesNotContain(">HTML Text</option>", adminList);
 
-                Assert.Contains("Display order must be a numeric value.", admin.Submit(html, Fields("Mod_Id", "4", "Mod_Title", "Story", "Mod_Sort", "x"), "Button1"));
-                admin.Submit(html, Fields("Mod_Id", "4", "Mod_Title", "Story", "Div_Id", "4", "Mod_Sort", "3"), "Button1");
+                Assert.Contains("Display order must be a numeric value.", admin.Submit(html, Site.Fields("Mod_Id", "4", "Mod_Title", "Story", "Mod_Sort", "x"), "Button1"));
+                admin.Submit(html, Site.Fields("Mod_Id", "4", "Mod_Title", "Story", "Div_Id", "4", "Mod_Sort", "3"), "Button1");
                 Assert.Equal("/TMods.aspx", admin.Location);
                 string id = Site.Scalar("SELECT ID FROM ZALDANO_PAGE_MOD WHERE PAGE_ID = 95").ToString();
                 html = admin.Get("TMods.aspx");
@@ -146,17 +139,17 @@ namespace LANREZO.Tests
 
                 html = admin.Get("AddModule.aspx?Page_Name=TMods,PageModId=" + id);
                 Assert.Contains("value=\"Story\"", html);
-                admin.Submit(html, Fields("Mod_Title", "Feature", "Div_Id", "3"), "Button1");
+                admin.Submit(html, Site.Fields("Mod_Title", "Feature", "Div_Id", "3"), "Button1");
                 Assert.Contains("<div class=\"Right\"><div class=ModHeaderRight>Feature", admin.Get("TMods.aspx"));
 
                 string link = "DeletePageModule.aspx?PageModId=" + id + ",Mod_Title=Feature,Page_Name=TMods,Action=";
-                admin.PostBack(link + "1", Fields(), "Button1");
+                admin.PostBack(link + "1", Site.Fields(), "Button1");
                 Assert.Equal("/TMods.aspx", admin.Location);
                 Assert.Contains(link + "0 ", admin.Get("TMods.aspx"));
                 Assert.DoesNotContain("Feature", new Site().Get("TMods.aspx"));
-                admin.PostBack(link + "0", Fields(), "Button1");
+                admin.PostBack(link + "0", Site.Fields(), "Button1");
                 Assert.Contains("Feature", new Site().Get("TMods.aspx"));
-                admin.PostBack(link + "5", Fields(), "Button1");
+                admin.PostBack(link + "5", Site.Fields(), "Button1");
                 Assert.Equal(0L, Convert.ToInt64(Site.Scalar("SELECT COUNT(*) FROM ZALDANO_PAGE_MOD WHERE PAGE_ID = 95")));
             }
             finally
@@ -175,20 +168,20 @@ namespace LANREZO.Tests
                 string html = admin.Get(edit);
                 Assert.Equal("HTML", admin.Cookies.GetCookies(new Uri(Site.Url))["HTMLEditor"].Value);
                 Assert.Contains("LANREZO builds sites", html);
-                admin.Submit(html, Fields("FCKeditor1", "<p>Edited in the editor.</p>"), "Button1");
+                admin.Submit(html, Site.Fields("FCKeditor1", "<p>Edited in the editor.</p>"), "Button1");
                 Assert.Equal("/About.aspx", admin.Location);
                 Assert.Contains("<p>Edited in the editor.</p>", new Site().Get("About.aspx"));
 
-                html = admin.Submit(admin.Get(edit), Fields("rbEditorSelection", "TEXT"), null);
+                html = admin.Submit(admin.Get(edit), Site.Fields("rbEditorSelection", "TEXT"), null);
                 Assert.Equal("TEXT", admin.Cookies.GetCookies(new Uri(Site.Url))["HTMLEditor"].Value);
                 Assert.Contains("Html_Text", html);
                 html = admin.Get(edit);
                 Assert.DoesNotContain("FCKeditor1", html);
-                admin.Submit(html, Fields("Html_Text", "<p>Not kept.</p>"), "Button2");
+                admin.Submit(html, Site.Fields("Html_Text", "<p>Not kept.</p>"), "Button2");
                 Assert.Equal("/About.aspx", admin.Location);
-                admin.Submit(html, Fields("Html_Text", "<p>Not kept.</p>"), "Button4");
+                admin.Submit(html, Site.Fields("Html_Text", "<p>Not kept.</p>"), "Button4");
                 Assert.Equal("/About.aspx", admin.Location);
-                admin.Submit(html, Fields("Html_Text", "<p>Typed as text.</p>"), "Button1");
+                admin.Submit(html, Site.Fields("Html_Text", "<p>Typed as text.</p>"), "Button1");
                 Assert.Contains("<p>Typed as text.</p>", new Site().Get("About.aspx"));
             }
             finally
@@ -205,15 +198,15 @@ namespace LANREZO.Tests
             {
                 string html = admin.Get("Roles.aspx");
                 Assert.Matches("<Td>Guests</Td>\\s*<Td>\\s*Internal", html);
-                Assert.Contains("Role Name is required.", admin.PostBack("AddRole.aspx", Fields("Role_Name", ""), "Button1"));
-                admin.PostBack("AddRole.aspx", Fields("Role_Name", "TEditors"), "Button1");
+                Assert.Contains("Role Name is required.", admin.PostBack("AddRole.aspx", Site.Fields("Role_Name", ""), "Button1"));
+                admin.PostBack("AddRole.aspx", Site.Fields("Role_Name", "TEditors"), "Button1");
                 Assert.Equal("/Roles.aspx", admin.Location);
                 string id = Site.Scalar("SELECT ID FROM ZALDANO_ROLE WHERE ROLE_NAME = 'TEditors'").ToString();
                 Assert.Contains("AddRole.aspx?Role_Id=" + id, admin.Get("Roles.aspx"));
                 Assert.Contains("value=\"TEditors\"", admin.Get("AddRole.aspx?Role_Id=" + id));
-                admin.PostBack("AddRole.aspx?Role_Id=" + id, Fields("Role_Name", "TWriters"), "Button1");
+                admin.PostBack("AddRole.aspx?Role_Id=" + id, Site.Fields("Role_Name", "TWriters"), "Button1");
                 Assert.Contains("<Td>TWriters</Td>", admin.Get("Roles.aspx"));
-                admin.PostBack("DeleteRole.aspx?Role_Id=" + id, Fields(), "Button1");
+                admin.PostBack("DeleteRole.aspx?Role_Id=" + id, Site.Fields(), "Button1");
                 Assert.Equal("/Roles.aspx", admin.Location);
                 Assert.DoesNotContain("TWriters", admin.Get("Roles.aspx"));
             }
@@ -231,17 +224,17 @@ namespace LANREZO.Tests
             try
             {
                 string html = admin.Get("FileManager.aspx");
-                html = admin.Submit(html, Fields(), "Button1", "FileUpload1", "tlogo.png", new byte[] { 137, 80, 78, 71 });
+                html = admin.Submit(html, Site.Fields(), "Button1", "FileUpload1", "tlogo.png", new byte[] { 137, 80, 78, 71 });
                 Assert.Contains("File tlogo.png is uploaded!", html);
                 Assert.Contains("<a href=\"UserFiles/Images/tlogo.png\"", html);
                 Assert.True(File.Exists(folder + "tlogo.png"));
 
-                Assert.Contains("Cannot accept files of this type.", admin.Submit(html, Fields(), "Button1", "FileUpload1", "tscript.exe", new byte[] { 77, 90 }));
+                Assert.Contains("Cannot accept files of this type.", admin.Submit(html, Site.Fields(), "Button1", "FileUpload1", "tscript.exe", new byte[] { 77, 90 }));
                 Assert.False(File.Exists(folder + "tscript.exe"));
 
                 string listed = "<a href=\"UserFiles/Images/tlogo.png\"";
-                Assert.Contains(listed, admin.Submit(html, Fields("txtSearch", "LOGO"), "Button2"));
-                Assert.DoesNotContain(listed, admin.Submit(html, Fields("txtSearch", "nothing"), "Button2"));
+                Assert.Contains(listed, admin.Submit(html, Site.Fields("txtSearch", "LOGO"), "Button2"));
+                Assert.DoesNotContain(listed, admin.Submit(html, Site.Fields("txtSearch", "nothing"), "Button2"));
             }
             finally
             {

@@ -7,13 +7,6 @@ namespace LANREZO.Tests
 {
     public class FormsTests
     {
-        private static Dictionary<string, string> Fields(params string[] pairs)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
-            return d;
-        }
-
         private static string FormId(string name)
         {
             return Site.Scalar("SELECT ID FROM ZALDANO_OBJ WHERE OBJ_NAME = @p0", name).ToString();
@@ -38,35 +31,35 @@ namespace LANREZO.Tests
             admin.SignIn("Admin", "admin123");
             try
             {
-                admin.PostBack("NewForm.aspx", Fields("Obj_Name", "TColors", "Obj_Desc", "Colors we sell"), "Button1");
+                admin.PostBack("NewForm.aspx", Site.Fields("Obj_Name", "TColors", "Obj_Desc", "Colors we sell"), "Button1");
                 Assert.Equal("/BrowseForms.aspx", admin.Location);
-                admin.PostBack("NewForm.aspx", Fields("Obj_Name", "TOrders", "Obj_Desc", "Customer's orders"), "Button1");
+                admin.PostBack("NewForm.aspx", Site.Fields("Obj_Name", "TOrders", "Obj_Desc", "Customer's orders"), "Button1");
                 string colors = FormId("TColors"), orders = FormId("TOrders");
                 Assert.Contains("BrowseCols.aspx?Obj_Id=" + colors + ",Obj_Name=TColors", admin.Get("BrowseForms.aspx"));
-                admin.PostBack("NewForm.aspx?Obj_Id=" + orders + ",Action=Edit|TOrders", Fields("Obj_Desc", "Orders of customers"), "Button1");
+                admin.PostBack("NewForm.aspx?Obj_Id=" + orders + ",Action=Edit|TOrders", Site.Fields("Obj_Desc", "Orders of customers"), "Button1");
                 Assert.Contains("Orders of customers", admin.Get("NewForm.aspx?Obj_Id=" + orders + ",Action=Edit|TOrders"));
 
                 string newCol = "NewCol.aspx?Obj_Id=" + colors + ",Obj_Name=TColors,Col_Id=0";
-                admin.PostBack(newCol, Fields("ZALDANO_COL_NAME", "ColorName", "ZALDANO_COL_CAPTION", "Color", "SLRequired", null, "SLMaxLength", "30"), "Button1");
+                admin.PostBack(newCol, Site.Fields("ZALDANO_COL_NAME", "ColorName", "ZALDANO_COL_CAPTION", "Color", "SLRequired", null, "SLMaxLength", "30"), "Button1");
                 Assert.Equal("/BrowseCols.aspx?Obj_Id=" + colors + ",Obj_Name=TColors", admin.Location);
-                admin.PostBack("NewRecord.aspx?Obj_Id=" + colors, Fields("ColorName_" + Site.Scalar("SELECT MAX(ID) FROM ZALDANO_COL"), "Red"), "Button1");
+                admin.PostBack("NewRecord.aspx?Obj_Id=" + colors, Site.Fields("ColorName_" + Site.Scalar("SELECT MAX(ID) FROM ZALDANO_COL"), "Red"), "Button1");
                 Assert.Equal("Red", Site.Scalar("SELECT ColorName FROM ZALDANO_DATA_" + colors));
 
                 // each type shows its own options panel
                 newCol = "NewCol.aspx?Obj_Id=" + orders + ",Obj_Name=TOrders,Col_Id=0";
                 string html = admin.Get(newCol);
                 Assert.Contains("SLMaxLength", html);
-                html = admin.Submit(html, Fields("ZALDANO_COL_TYPE_ID", "8"), null);
+                html = admin.Submit(html, Site.Fields("ZALDANO_COL_TYPE_ID", "8"), null);
                 Assert.Contains("ListOptions", html);
                 Assert.DoesNotContain("SLMaxLength", html);
-                admin.Submit(html, Fields("ZALDANO_COL_NAME", "Size", "ZALDANO_COL_CAPTION", "Shirt Size", "ListOptions", "S;M;L", "ListDefault", "M"), "Button1");
-                html = admin.Submit(admin.Get(newCol), Fields("ZALDANO_COL_TYPE_ID", "6"), null);
-                admin.Submit(html, Fields("ZALDANO_COL_NAME", "Gift", "ZALDANO_COL_CAPTION", "Gift wrap", "chkDefault", "True"), "Button1");
-                html = admin.Submit(admin.Get(newCol), Fields("ZALDANO_COL_TYPE_ID", "11"), null);
+                admin.Submit(html, Site.Fields("ZALDANO_COL_NAME", "Size", "ZALDANO_COL_CAPTION", "Shirt Size", "ListOptions", "S;M;L", "ListDefault", "M"), "Button1");
+                html = admin.Submit(admin.Get(newCol), Site.Fields("ZALDANO_COL_TYPE_ID", "6"), null);
+                admin.Submit(html, Site.Fields("ZALDANO_COL_NAME", "Gift", "ZALDANO_COL_CAPTION", "Gift wrap", "chkDefault", "True"), "Button1");
+                html = admin.Submit(admin.Get(newCol), Site.Fields("ZALDANO_COL_TYPE_ID", "11"), null);
                 Assert.Contains(">TColors</option>", html);
-                html = admin.Submit(html, Fields("LookupTable", colors), null);
-                Assert.Contains("<option value=\"ColorName\">Color</option>", html);
-                admin.Submit(html, Fields("ZALDANO_COL_NAME", "Color", "ZALDANO_COL_CAPTION", "Shade", "LookupField", "ColorName"), "Button1");
+                html = admin.Submit(html, Site.Fields("LookupTable", colors), null);
+                Assert.Matches("<option (selected=\"selected\" )?value=\"ColorName\">Color</option>", html);
+                admin.Submit(html, Site.Fields("ZALDANO_COL_NAME", "Color", "ZALDANO_COL_CAPTION", "Shade", "LookupField", "ColorName"), "Button1");
 
                 html = admin.Get("BrowseCols.aspx?Obj_Id=" + orders + ",Obj_Name=TOrders");
                 var ids = Regex.Matches(html, "Col_Id=(\\d+) \">(Size|Gift|Color)</a>");
@@ -84,7 +77,7 @@ namespace LANREZO.Tests
                 Assert.Contains("<option value=\"L\">L</option>", html);
                 Assert.Matches("<option value=\"\\d+\">Red</option>", html);
                 Assert.Matches("type=\"checkbox\"[^>]*checked=\"checked\"", html);
-                admin.Submit(html, Fields("Size_" + size, "L", "Gift_" + gift, Site.Off), "Button1");
+                admin.Submit(html, Site.Fields("Size_" + size, "L", "Gift_" + gift, Site.Off), "Button1");
                 Assert.Equal("L|False|1", Site.Scalar("SELECT CONCAT(Size, '|', Gift, '|', Color) FROM ZALDANO_DATA_" + orders));
             }
             finally
@@ -108,7 +101,7 @@ namespace LANREZO.Tests
                 Assert.Contains("Delete Form", html);
                 Assert.Contains("Delete Record", html);
                 Assert.Contains("Records", html);
-                Assert.Contains("value=\"Text is changed, Have Fun\"", site.Submit(html, Fields(), "Button1"));
+                Assert.Contains("value=\"Text is changed, Have Fun\"", site.Submit(html, Site.Fields(), "Button1"));
             }
             finally
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
-using System.Web;
 using MySqlConnector;
 using Xunit;
 
@@ -63,10 +62,10 @@ namespace LANREZO.Tests
             {
                 Match o = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
                 if (!o.Success) o = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
-                if (o.Success) form[m.Groups[1].Value] = HttpUtility.HtmlDecode(o.Groups[1].Value);
+                if (o.Success) form[m.Groups[1].Value] = WebUtility.HtmlDecode(o.Groups[1].Value);
             }
             foreach (Match m in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
-                form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value).TrimStart('\r', '\n');
+                form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value).TrimStart('\r', '\n');
             foreach (var f in fields)
             {
                 string name = FieldName(html, f.Key);
@@ -76,7 +75,7 @@ namespace LANREZO.Tests
             if (button != null)
                 form[FieldName(html, button)] = Value(html, FieldName(html, button));
 
-            string action = HttpUtility.HtmlDecode(Regex.Match(html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
+            string action = WebUtility.HtmlDecode(Regex.Match(html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             HttpContent content = new FormUrlEncodedContent(form);
             if (file != null)
             {
@@ -92,13 +91,21 @@ namespace LANREZO.Tests
         private static string Attr(string tag, string attribute)
         {
             Match m = Regex.Match(tag, "\\b" + attribute + "=\"([^\"]*)\"");
-            return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
         private static string Value(string html, string name)
         {
             Match m = Regex.Match(html, "<[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
             return m.Success ? Attr(m.Value, "value") : null;
+        }
+
+        /// <summary>Form fields from name, value, name, value, ...</summary>
+        public static Dictionary<string, string> Fields(params string[] pairs)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
+            return d;
         }
 
         /// <summary>Signs in through Login.aspx.</summary>
