@@ -27,7 +27,7 @@ namespace ASP
                 Context.RewritePath("~/Default.aspx", string.Empty, "Pg=" + HttpUtility.UrlEncode(pg));
             }
         }
-    
+
         /// <summary>
         /// The roles that Login writes into the Forms ticket become the principal's roles.
         /// </summary>
