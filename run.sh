@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the site with its database: MariaDB on 127.0.0.1:3307 (data under .run/, created from
 # db/*.sql when new), fastcgi-mono-server4 and nginx on http://127.0.0.1:8080/.
+# Its string literals follow SQL Server's rule: a quote is escaped by doubling it, a backslash is plain.
 #   bash run.sh            builds, starts, and serves until stopped (Ctrl-C)
 #   bash run.sh CMD ...    builds, starts, runs CMD, then stops; exits with CMD's status
 set -u
@@ -34,7 +35,9 @@ if [ ! -d "$RUN/mysql/mysql" ]; then
   NEWDB=1
 fi
 mariadbd --no-defaults --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port=3307 \
-  --bind-address=127.0.0.1 --user="$(whoami)" --pid-file="$RUN/mysql.pid" > "$RUN/log/mariadb.log" 2>&1 &
+  --bind-address=127.0.0.1 --user="$(whoami)" --pid-file="$RUN/mysql.pid" \
+  --sql-mode=STRICT_TRANS_TABLES,ERROR_FOR_DIVISION_BY_ZERO,NO_ENGINE_SUBSTITUTION,NO_BACKSLASH_ESCAPES \
+  > "$RUN/log/mariadb.log" 2>&1 &
 PIDS+=($!)
 wait_port 3307 || exit 1
 if [ $NEWDB = 1 ]; then

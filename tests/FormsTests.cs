@@ -44,6 +44,9 @@ namespace LANREZO.Tests
                 Assert.Equal("/BrowseCols.aspx?Obj_Id=" + colors + ",Obj_Name=TColors", admin.Location);
                 admin.PostBack("NewRecord.aspx?Obj_Id=" + colors, Site.Fields("ColorName_" + Site.Scalar("SELECT MAX(ID) FROM ZALDANO_COL"), "Red"), "Button1");
                 Assert.Equal("Red", Site.Scalar("SELECT ColorName FROM ZALDANO_DATA_" + colors));
+                admin.PostBack("NewRecord.aspx?Obj_Id=" + colors, Site.Fields("ColorName_" + Site.Scalar("SELECT MAX(ID) FROM ZALDANO_COL"), "it's C:\\temp\\"), "Button1");
+                Assert.Equal("it's C:\\temp\\", Site.Scalar("SELECT ColorName FROM ZALDANO_DATA_" + colors + " WHERE ID = 2"));
+                Site.Scalar("DELETE FROM ZALDANO_DATA_" + colors + " WHERE ID = 2");
 
                 // each type shows its own options panel
                 newCol = "NewCol.aspx?Obj_Id=" + orders + ",Obj_Name=TOrders,Col_Id=0";

@@ -17,7 +17,7 @@ namespace LANREZO.Tests
     public class Site
     {
         public const string Url = "http://127.0.0.1:8080/";
-        public const string Db = "Server=127.0.0.1;Port=3307;Database=lanrezo;User ID=lanrezo;Password=lanrezo;Treat Tiny As Boolean=false";
+        public const string Db = "Server=127.0.0.1;Port=3307;Database=lanrezo;User ID=lanrezo;Password=lanrezo;Treat Tiny As Boolean=false;No Backslash Escapes=true";
         /// <summary>A field value that unchecks a box.</summary>
         public const string Off = "\0off";
 

@@ -98,8 +98,7 @@ namespace LANREZO.Web.Lib
         /// </summary>
         public DataTable DynamicTableSelect(string TableName, string Columns)
         {
-            DataSet ds = Run(string.Format("SELECT {0} FROM {1}", Columns, TableName));
-            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            return First(Run(string.Format("SELECT {0} FROM {1}", Columns, TableName)));
         }
 
         /// <summary>
@@ -112,7 +111,11 @@ namespace LANREZO.Web.Lib
 
         private DataTable Table(string procedure, params object[] args)
         {
-            DataSet ds = Call(procedure, args);
+            return First(Call(procedure, args));
+        }
+
+        private static DataTable First(DataSet ds)
+        {
             return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
         }
 
