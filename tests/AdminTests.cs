@@ -33,6 +33,10 @@ namespace LANREZO.Tests
                 string html = admin.PostBack("addPage.aspx?Parent_Page=Default", Site.Fields("Page_Name", "", "Page_Caption", "", "Meta_Title", "", "Meta_Desc", "", "Meta_Keywords", ""), "Button1");
                 foreach (string message in new[] { "Page Name is required.", "Page Caption is required.", "Meta Title is required.", "Meta Description is required.", "Meta Keywords is required." })
                     Assert.Contains(message, html);
+                html = admin.PostBack("addPage.aspx?Parent_Page=Default", Site.Fields("Page_Name", "About", "Page_Caption", "Other", "Meta_Title", "t", "Meta_Desc", "d", "Meta_Keywords", "k"), "Button1");
+                Assert.Equal(HttpStatusCode.OK, admin.Last.StatusCode);
+                Assert.Contains("Page with the given name already exists. Page name must be unique.", html);
+                Assert.Equal("About Us|1", Site.Scalar("SELECT CONCAT(PAGE_CAPTION, '|', COUNT(*)) FROM ZALDANO_PAGE WHERE PAGE_NAME = 'About'"));
 
                 admin.PostBack("addPage.aspx?Parent_Page=Default", Site.Fields("Page_Name", "TNews", "Page_Caption", "Latest News", "Meta_Title", "News Title", "Meta_Desc", "d", "Meta_Keywords", "k", "Is_Root", null), "Button1");
                 Assert.Equal("/TNews.aspx", admin.Location);

@@ -64,6 +64,10 @@ namespace LANREZO.Tests
                 Assert.Contains(c.Item2, site.PostBack("NewUser.aspx", c.Item1, "Button1"));
             }
             Assert.Equal(0L, Convert.ToInt64(Site.Scalar("SELECT COUNT(*) FROM ZALDANO_USER WHERE USER_NAME = 'tbad'")));
+            var taken = new Site();
+            Assert.Contains("This user name is already taken.", taken.PostBack("NewUser.aspx", NewUser("Admin", "Other", "pw1", "pw1", "o@x"), "Button1"));
+            Assert.Equal(HttpStatusCode.OK, taken.Last.StatusCode);
+            Assert.Equal(1L, Convert.ToInt64(Site.Scalar("SELECT COUNT(*) FROM ZALDANO_USER WHERE USER_NAME = 'Admin'")));
             Assert.Contains("Invalid ID or Password. Please try again.", new Site().SignIn("nobody", "pw1"));
         }
 

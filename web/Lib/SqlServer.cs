@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace LANREZO.Web.Lib
@@ -139,9 +142,36 @@ namespace LANREZO.Web.Lib
             using (MySqlCommand cmd = new MySqlCommand(sql, cn))
             {
                 for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
-                new MySqlDataAdapter(cmd).Fill(ds);
+                try
+                {
+                    new MySqlDataAdapter(cmd).Fill(ds);
+                }
+                catch (MySqlException ex)
+                {
+                    throw ToSqlException(ex);
+                }
             }
             return ds;
+        }
+
+        /// <summary>
+        /// The callers catch SQL Server's SqlException, so MariaDB's error reaches them as one, with the server's
+        /// message. A duplicate key (1062) takes SQL Server's number: 2601 for a unique index (keys named IX_ in
+        /// db/01_schema.sql), 2627 for a unique constraint; any other error keeps MariaDB's number.
+        /// SqlException and SqlError have no public constructor, hence the reflection on System.Data's own members.
+        /// </summary>
+        private static SqlException ToSqlException(MySqlException ex)
+        {
+            int number = ex.Number;
+            if (number == 1062) number = Regex.IsMatch(ex.Message, @"for key '([^']*\.)?IX_") ? 2601 : 2627;
+            const BindingFlags nonPublic = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+            SqlErrorCollection errors = (SqlErrorCollection)Activator.CreateInstance(typeof(SqlErrorCollection), true);
+            object error = typeof(SqlError).GetConstructor(nonPublic, null, new[] { typeof(int), typeof(byte), typeof(byte), typeof(string),
+                typeof(string), typeof(string), typeof(int), typeof(uint), typeof(Exception) }, null)
+                .Invoke(new object[] { number, (byte)0, (byte)16, string.Empty, ex.Message, string.Empty, 0, 0u, ex });
+            typeof(SqlErrorCollection).GetMethod("Add", nonPublic).Invoke(errors, new[] { error });
+            return (SqlException)typeof(SqlException).GetMethod("CreateException", nonPublic, null,
+                new[] { typeof(SqlErrorCollection), typeof(string) }, null).Invoke(null, new object[] { errors, string.Empty });
         }
     }
 }
