@@ -86,10 +86,24 @@ namespace LANREZO.Tests
                     member.Get(e.Key);
                     Assert.Equal(e.Value, member.Last.StatusCode);
                 }
+
+                // saving and deleting ask for the same rights as the forms do
+                string form = member.Get("addPage.aspx");
+                var page = Site.Fields("Page_Name", "TSneaky", "Page_Caption", "Sneaky", "Page_Sort", "0", "Meta_Title", "t", "Meta_Desc", "d", "Meta_Keywords", "k");
+                member.Submit(form, page, "Button1");
+                Assert.Equal((HttpStatusCode)414, member.Last.StatusCode);
+                page["Page_Id"] = Site.Scalar("SELECT ID FROM ZALDANO_PAGE WHERE PAGE_NAME = 'About'").ToString();
+                member.Submit(form, page, "Button1");
+                Assert.Equal((HttpStatusCode)415, member.Last.StatusCode);
+                member.Submit(Admin().Get("DeletePage.aspx?Page_Name=About"), Site.Fields(), "Button1");
+                Assert.Equal((HttpStatusCode)416, member.Last.StatusCode);
+                Assert.Equal("About Us|0|0", Site.Scalar("SELECT CONCAT(PAGE_CAPTION, '|', IS_DELETED, '|', (SELECT COUNT(*) FROM ZALDANO_PAGE WHERE PAGE_NAME = 'TSneaky')) FROM ZALDANO_PAGE WHERE PAGE_NAME = 'About'"));
             }
             finally
             {
                 Site.Scalar("DELETE FROM ZALDANO_USER WHERE USER_NAME = 'tplain'");
+                Site.Scalar("UPDATE ZALDANO_PAGE SET PAGE_NAME = 'About', PAGE_CAPTION = 'About Us', IS_DELETED = 0 WHERE ID = 2");
+                DeletePages("TSneaky");
             }
         }
 

@@ -64,6 +64,11 @@ namespace LANREZO.Tests
                 Assert.Matches("<option (selected=\"selected\" )?value=\"ColorName\">Color</option>", html);
                 admin.Submit(html, Site.Fields("ZALDANO_COL_NAME", "Color", "ZALDANO_COL_CAPTION", "Shade", "LookupField", "ColorName"), "Button1");
 
+                // a name with a comma keeps its place in the parameters
+                html = admin.Get("BrowseCols.aspx?Obj_Id=" + orders + ",Obj_Name=Orders, 2024");
+                Assert.Contains("Form - Orders, 2024", html);
+                Assert.Contains("Orders, 2024", admin.Get("NewCol.aspx?Obj_Id=" + orders + ",Obj_Name=Orders, 2024,Col_Id=0"));
+
                 html = admin.Get("BrowseCols.aspx?Obj_Id=" + orders + ",Obj_Name=TOrders");
                 var ids = Regex.Matches(html, "Col_Id=(\\d+) \">(Size|Gift|Color)</a>");
                 Assert.Equal(3, ids.Count);

@@ -78,6 +78,8 @@ namespace LANREZO.Tests
             site.Get("Click.aspx?Link=http://127.0.0.1:8080/About.aspx");
             Assert.Equal(HttpStatusCode.Found, site.Last.StatusCode);
             Assert.Equal("http://127.0.0.1:8080/About.aspx", site.Location);
+            site.Get("Click.aspx?Link=http://example.org/");
+            Assert.Equal("/Default.aspx", site.Location);
         }
 
         [Fact]
@@ -92,8 +94,11 @@ namespace LANREZO.Tests
                 Site.Scalar(insert, "TMembersOnly", "", 1, 1, 0, 1, "Registered");
                 Site.Scalar(insert, "TGuestsTab", "", 1, 1, 0, 1, "Admin;Guests");
                 Site.Scalar(insert, "TChildHidden", "Default", 0, 0, 0, 1, "Guests");
+                Site.Scalar(insert, "TChildShown", "Default", 0, 1, 0, 1, "Guests");
+                Site.Scalar("UPDATE ZALDANO_PAGE SET PAGE_CAPTION = '<i>Shown</i>' WHERE PAGE_NAME = 'TChildShown'");
                 string html = new Site().Get("About.aspx");
                 Assert.Contains("<span>TGuestsTab</span>", html);
+                Assert.Contains("<a href=\"TChildShown.aspx\">&lt;i&gt;Shown&lt;/i&gt;</a>", html);
                 foreach (string name in new[] { "TUnpublished", "TDeleted", "THidden", "TMembersOnly", "TChildHidden" })
                     Assert.DoesNotContain(name + ".aspx", html);
             }
@@ -109,7 +114,9 @@ namespace LANREZO.Tests
             const string addModule = "INSERT INTO ZALDANO_PAGE_MOD (PAGE_ID, MOD_ID, DIV_ID, MOD_TITLE, MOD_VIEW_ROLE, IS_MOD_PUBLISHED) VALUES (@p0, 4, @p1, @p2, @p3, @p4)";
             try
             {
-                Site.Scalar("INSERT INTO ZALDANO_PAGE (ID, SITE_ID, PAGE_NAME, PAGE_CAPTION, VIEW_ROLES, LOAD_SHARED_MODULES) VALUES (90, 1, 'TColumns', 'Columns', 'Guests', 1), (91, 1, 'TAlone', 'Alone', 'Guests', 0)");
+                Site.Scalar("INSERT INTO ZALDANO_PAGE (ID, SITE_ID, PAGE_NAME, PAGE_CAPTION, VIEW_ROLES, LOAD_SHARED_MODULES) VALUES (90, 1, 'TColumns', 'Columns', 'Guests', 1), (91, 1, 'TAlone', 'Alone', 'Guests', 0), (92, 1, 'TNone', 'None', 'Guests', 0)");
+                Site.Scalar(addModule, 91, 4, "Draft Alone", "Guests", 0);
+                Site.Scalar(addModule, 92, 4, "Members Only", "Registered", 1);
                 Site.Scalar(addModule, 90, 3, "Right Box", "Guests", 1);
                 Site.Scalar(addModule, 90, 4, "Center Box", "Guests", 1);
                 Site.Scalar(addModule, 90, 4, "Members Box", "Registered", 1);
@@ -129,11 +136,14 @@ namespace LANREZO.Tests
                 html = site.Get("TAlone.aspx");
                 Assert.Contains("Alone Box", html);
                 Assert.DoesNotContain("MenuTop", html);
+                // a column opened by an unpublished module stays open; nothing drawn, nothing closed
+                Assert.Contains("<div class=\"Middle-Full\">", html);
+                Assert.DoesNotContain("<!-- 3 -->", site.Get("TNone.aspx"));
             }
             finally
             {
-                Site.Scalar("DELETE FROM ZALDANO_PAGE_MOD WHERE PAGE_ID IN (90, 91)");
-                Site.Scalar("DELETE FROM ZALDANO_PAGE WHERE ID IN (90, 91)");
+                Site.Scalar("DELETE FROM ZALDANO_PAGE_MOD WHERE PAGE_ID IN (90, 91, 92)");
+                Site.Scalar("DELETE FROM ZALDANO_PAGE WHERE ID IN (90, 91, 92)");
             }
         }
     }

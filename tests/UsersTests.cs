@@ -77,8 +77,14 @@ namespace LANREZO.Tests
             var admin = new Site();
             try
             {
-                new Site().PostBack("NewUser.aspx", NewUser("tmember", "T Member", "pw1", "pw1", "m@example.org"), "Button1");
+                new Site().PostBack("NewUser.aspx", NewUser("tmember", "T <b>Member</b>", "pw1", "pw1", "m@example.org"), "Button1");
                 string id = UserId("tmember");
+                // another visitor cannot save over the account
+                var hijack = NewUser("tmember", "Taken", "pw9", "pw9", "h@x");
+                hijack["User_Id"] = id;
+                var visitor = new Site();
+                visitor.PostBack("NewUser.aspx", hijack, "Button1");
+                Assert.Equal(HttpStatusCode.Forbidden, visitor.Last.StatusCode);
                 admin.SignIn("Admin", "admin123");
 
                 string html = admin.Get("Default.aspx");
@@ -89,7 +95,7 @@ namespace LANREZO.Tests
 
                 html = admin.Get("Users.aspx");
                 Assert.Contains("<Td>tmember</Td>", html);
-                Assert.Contains("<Td>T Member</Td>", html);
+                Assert.Contains("<Td>T &lt;b&gt;Member&lt;/b&gt;</Td>", html);
 
                 // the Admin user is neither re-roled nor deleted
                 admin.Get("UserRoles.aspx?User_Id=1");

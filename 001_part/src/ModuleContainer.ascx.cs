@@ -307,9 +307,10 @@ public partial class Modules_Core_ModuleContainer : System.Web.UI.UserControl
                             #endregion
                         }
 
-                        // Unpublished modules are drawn only for Admin. The column div is still
-                        // opened above even when the module is skipped, and lt2 is then never
-                        // added.
+                        // Unpublished modules are drawn only for Admin. lt2 is added even when the
+                        // module is skipped, so a column div opened above is still written.
+                        PlaceHolder1.Controls.Add(lt2);
+
                         if (dr["IS_MOD_PUBLISHED"].ToString() == "1" || user.IsInRole("Admin"))
                         {
                             if (user.Identity.IsAuthenticated)
@@ -348,8 +349,6 @@ public partial class Modules_Core_ModuleContainer : System.Web.UI.UserControl
                             }
 
                             //3
-                            PlaceHolder1.Controls.Add(lt2);
-
                             Literal lt3 = new Literal();
                             // The class value is written without quotes. The ModContainer names
                             // contain no spaces, so the markup still parses.
@@ -386,10 +385,12 @@ public partial class Modules_Core_ModuleContainer : System.Web.UI.UserControl
 
             //WRAP UP All
             Literal lt99 = new Literal();
-            // Closes the last column div that is still open. It is written even when no row was
-            // drawn.
+            // Closes the last column div that is still open, when a row was drawn.
             lt99.Text = "</div> <!-- 3 -->";
-            PlaceHolder1.Controls.Add(lt99);
+            if (Count_Pages > 0)
+            {
+                PlaceHolder1.Controls.Add(lt99);
+            }
 
         }
 

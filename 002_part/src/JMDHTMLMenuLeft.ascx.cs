@@ -46,7 +46,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                             || (ip.Identity.IsAuthenticated && string.Compare(Current_Role, "Registered", true) == 0)))
                         {
                             sb.AppendFormat("<h1><a href=\"{0}.aspx\"" + " " + "> {1}</a></h1> ",
-                                 dr["PAGE_NAME"].ToString(), dr["PAGE_CAPTION"].ToString())
+                                 HttpUtility.HtmlEncode(dr["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString()))
                          .AppendLine();
                             break;
                         }
@@ -72,7 +72,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                             if (dr["IS_PUBLISHED"].ToString() == "1" && dr["IS_MENU_ITEM"].ToString() == "1" && dr["IS_DELETED"].ToString() == "0")
                             {
                                 sb.AppendFormat("<li><a href=\"{0}.aspx\">{1}</a></li> ",
-                                        dr["PAGE_NAME"].ToString(), dr["PAGE_CAPTION"].ToString())
+                                        HttpUtility.HtmlEncode(dr["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString()))
                                     .AppendLine();
                             }
                             break;

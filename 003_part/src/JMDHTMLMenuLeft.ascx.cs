@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Web;
 using System.Data;
 using System.Security.Principal;
 
@@ -44,7 +45,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                                 (!currentUserCredentials.Identity.IsAuthenticated && string.Compare(viewRole, "Guests", true) == 0) ||
                                 (currentUserCredentials.Identity.IsAuthenticated && string.Compare(viewRole, "Registered", true) == 0))
                             {
-                                javScript.AppendFormat("<h1><a href=\"{0}.aspx\"> {1}</a></h1> ", row["PAGE_NAME"].ToString(), row["PAGE_CAPTION"].ToString()).AppendLine();
+                                javScript.AppendFormat("<h1><a href=\"{0}.aspx\"> {1}</a></h1> ", HttpUtility.HtmlEncode(row["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(row["PAGE_CAPTION"].ToString())).AppendLine();
 
                                 break;
                             }
@@ -72,7 +73,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                                     row["IS_MENU_ITEM"].ToString() == "1" &&
                                     row["IS_DELETED"].ToString() == "0")
                                 {
-                                    javScript.AppendFormat("<li><a href=\"{0}.aspx\">{1}</a></li> ", row["PAGE_NAME"].ToString(), row["PAGE_CAPTION"].ToString()).AppendLine();
+                                    javScript.AppendFormat("<li><a href=\"{0}.aspx\">{1}</a></li> ", HttpUtility.HtmlEncode(row["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(row["PAGE_CAPTION"].ToString())).AppendLine();
 
                                     break;
                                 }

@@ -31,7 +31,8 @@ public partial class Modules_Forms_BrowseCols : System.Web.UI.UserControl
             DataTable objTable = obj.ZALDANO_COL_SELECT_COLUMNS(ZALDANO_OBJ_ID.Value);
 
             string strObjId = HttpUtility.HtmlEncode(ZALDANO_OBJ_ID.Value);
-            string strObjName = HttpUtility.HtmlEncode(aParams[1].Split(new char[] { '=' })[1].ToString());
+            // the name is the last parameter, commas and all
+            string strObjName = HttpUtility.HtmlEncode(strPageParams.Substring(strPageParams.IndexOf('=', aParams[0].Length + 1) + 1));
 
             sb.AppendFormat("<h1>Form - {0}</h1>", strObjName);
 

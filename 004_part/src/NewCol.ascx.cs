@@ -30,9 +30,11 @@ public partial class Modules_Forms_NewCol : System.Web.UI.UserControl
 
         ZALDANO_OBJ_ID.Value = aParams[0].Split(new char[] { '=' })[1].ToString(); ;
 
-        lblZALDANO_OBJ_NAME.Text = HttpUtility.HtmlEncode(aParams[1].Split(new char[] { '=' })[1].ToString()); ;
+        // the name runs up to the last parameter, commas and all
+        string strObjName = string.Join(",", aParams, 1, aParams.Length - 2);
+        lblZALDANO_OBJ_NAME.Text = HttpUtility.HtmlEncode(strObjName.Substring(strObjName.IndexOf('=') + 1)); ;
 
-        ZALDANO_COL_ID.Value = aParams[2].Split(new char[] { '=' })[1].ToString();
+        ZALDANO_COL_ID.Value = aParams[aParams.Length - 1].Split(new char[] { '=' })[1].ToString();
 
         SqlServer objSQL = new SqlServer(Util.SqlConnectionString());
         if (ZALDANO_COL_ID.Value != "0")

@@ -74,7 +74,7 @@ public partial class Modules_Core_MenuMain : System.Web.UI.UserControl
                             break;
                         }
 
-                        sm.AppendFormat(s, r["PAGE_NAME"].ToString(), r["PAGE_CAPTION"].ToString(), g).AppendLine();
+                        sm.AppendFormat(s, HttpUtility.HtmlEncode(r["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(r["PAGE_CAPTION"].ToString()), g).AppendLine();
                         break;
                     }
 

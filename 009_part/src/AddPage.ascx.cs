@@ -170,7 +170,7 @@ public class Modules_Admin_AddPage : System.Web.UI.UserControl
                         break;
                     }
                 }
-                Caption.Text = string.Format("Edit Page: {0}", Page_Caption.Text);
+                Caption.Text = string.Format("Edit Page: {0}", HttpUtility.HtmlEncode(Page_Caption.Text));
             }
 
             dt.Dispose();
@@ -215,6 +215,27 @@ public class Modules_Admin_AddPage : System.Web.UI.UserControl
 
     public void SavePage(string URI)
     {
+        // security: the rights that InitPage asks for, on the page that is saved
+        ZALDANOSecurity jmds = new ZALDANOSecurity();
+        if (Page_Id.Value == "0")
+        {
+            jmds.CheckPageAuth(Util.SqlConnectionString(), Util.SiteURL(URI), Util.PageName(Parent_Page_Name.Text));
+            if (!jmds.PageAdd)
+            {
+                throw new HttpException(414, "Page Add Not Allowed", 3);
+            }
+        }
+        else
+        {
+            string[] nvp = Util.PageParams(URI).Split(',')[0].Split('=');
+            jmds.CheckPageAuth(Util.SqlConnectionString(), Util.SiteURL(URI), Util.PageName(nvp[nvp.Length - 1]));
+            DataTable edited = new SqlServer(Util.SqlConnectionString()).ZALDANO_PAGE_SELECT(Util.SiteURL(URI), nvp[nvp.Length - 1]);
+            if (!jmds.PageEdit || edited.Rows.Count == 0 || edited.Rows[0]["ID"].ToString() != Page_Id.Value)
+            {
+                throw new HttpException(415, "Page Edit Not Allowed!", 3);
+            }
+        }
+
         if (Validate())
         {
             SqlServer db = new SqlServer(Util.SqlConnectionString());

@@ -48,6 +48,8 @@ public partial class Modules_Admin_DeletePage : System.Web.UI.UserControl
  
     protected void Button1_Click(object sender, EventArgs e)
     {
+        // the rights are checked again on the page that is deleted
+        InitPage(Request.QueryString["Pg"].ToString());
 
         SqlServer data = new SqlServer(Util.SqlConnectionString());
 

@@ -104,6 +104,17 @@ public class Modules_Core_NewUser : System.Web.UI.UserControl
         string passwordSalt = string.Empty;
         bool ret = false;
 
+            // an existing account is saved by Admin or by its own user only
+            IPrincipal user = HttpContext.Current.User;
+            if (User_Id.Value != "0" && !user.IsInRole("Admin"))
+            {
+                DataTable owner = db.ZALDANO_USER_SELECT(Util.SiteURL(Request.QueryString["Pg"].ToString()), User_Id.Value);
+                if (owner.Rows.Count == 0 || owner.Rows[0]["USER_NAME"].ToString() != user.Identity.Name)
+                {
+                    throw new HttpException(403, "User Edit Not Allowed", 3);
+                }
+            }
+
             if (Password.Text.Trim() != string.Empty)
             {
                 passwordSalt = Util.CreateSalt(5);

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -63,7 +64,7 @@ public partial class Modules_Admin_Pages : System.Web.UI.UserControl
             //row
             H.AppendFormat("<Tr class=\"{0}\">", Class).AppendLine();
             H.AppendFormat("<Td><a href=\"{0}.aspx\" target=\"_BLANK\">{0}</a></Td> ", dr["PAGE_NAME"].ToString()).AppendLine();
-            H.AppendFormat("<Td>{0}</Td> ", dr["PAGE_CAPTION"].ToString()).AppendLine();
+            H.AppendFormat("<Td>{0}</Td> ", HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString())).AppendLine();
             H.AppendFormat("<Td>{0}</Td> ", dr["PUBLISHED"].ToString()).AppendLine();
             H.AppendFormat("<Td>{0}</Td> ", dr["DELETED"].ToString()).AppendLine();
 

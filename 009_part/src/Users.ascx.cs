@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using System.Text;
+using System.Web;
 
 using LANREZO.Web.Lib;
 
@@ -46,9 +47,9 @@ public class Modules_Admin_Users : System.Web.UI.UserControl
         foreach (DataRow dr in dt.Rows)
         {
             sb.AppendFormat("<Tr>").AppendLine();
-            sb.AppendFormat("<Td>{0}</Td> ", dr["USER_NAME"].ToString()).AppendLine();
-            sb.AppendFormat("<Td>{0}</Td> ", dr["USER_DISPLAY_NAME"].ToString()).AppendLine();
-            sb.AppendFormat("<Td>{0}</Td> ", dr["EMAIL"].ToString()).AppendLine();
+            sb.AppendFormat("<Td>{0}</Td> ", HttpUtility.HtmlEncode(dr["USER_NAME"].ToString())).AppendLine();
+            sb.AppendFormat("<Td>{0}</Td> ", HttpUtility.HtmlEncode(dr["USER_DISPLAY_NAME"].ToString())).AppendLine();
+            sb.AppendFormat("<Td>{0}</Td> ", HttpUtility.HtmlEncode(dr["EMAIL"].ToString())).AppendLine();
             sb.AppendFormat("<Td>").AppendLine();
             
             if (dr["USER_NAME"].ToString() != "Admin")

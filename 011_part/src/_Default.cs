@@ -55,6 +55,12 @@ public class _Default : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
         {
             string strParams = Util.PageParams(Request.QueryString["Pg"].ToString());
             string strLink = strParams.Split(',')[0].Split('=')[1].ToString();
+            // only to an address on this site; any other goes to the home page
+            Uri link;
+            if (!Uri.TryCreate(Request.Url, strLink, out link) || string.Compare(link.Host, Request.Url.Host, true) != 0)
+            {
+                strLink = "Default.aspx";
+            }
             Response.Redirect(strLink, true);
             retVal = true;
         }

@@ -55,11 +55,13 @@ public class CJWS
                              0,                         // StartAtNum
                              10);                       // MaxResultsNum
             List<ProductData> _lst = new List<ProductData>();
-            // If the response has no products array, this loop throws a NullReferenceException, so
-            // an empty result should come back as an empty array.
-            foreach (ProductData _p in resp.products)
+            // A search that finds no products answers with no products array: the list stays empty.
+            if (resp.products != null)
             {
-                _lst.Add(_p);
+                foreach (ProductData _p in resp.products)
+                {
+                    _lst.Add(_p);
+                }
             }
 
      #endregion
@@ -108,10 +110,13 @@ public class CJWS
                          Convert.ToInt32(From),                      // StartAtNum
                          Convert.ToInt32(To));                    // MaxResultsNum
         List<LinkData> _lst = new List<LinkData>();
-        // If resp.links is null, this loop throws instead of returning an empty list.
-        foreach (LinkData _p in resp.links)
+        // A search that finds no links answers with no links array: the list stays empty.
+        if (resp.links != null)
         {
-            _lst.Add(_p);
+            foreach (LinkData _p in resp.links)
+            {
+                _lst.Add(_p);
+            }
         }
         return _lst;
 

@@ -1,5 +1,6 @@
 // Stand-in for the affiliate-advertising link search web service that CJWS calls (not rebuilt
-// here): it answers from the links it holds, filtered by category and paged.
+// here): it answers from the links it holds, filtered by category and paged; an empty page
+// comes with no links array, as a web service's answer does.
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +35,7 @@ namespace LANREZO.CJ.Lib.CJ.LinkSearchService
             int start = Math.Min(Math.Max(startAt, 0), found.Count);
             int count = Math.Min(Math.Max(maxResults, 0), found.Count - start);
             LinkSearchResponse response = new LinkSearchResponse();
-            response.links = found.GetRange(start, count).ToArray();
+            response.links = count > 0 ? found.GetRange(start, count).ToArray() : null;
             response.totalResults = found.Count;
             response.resultsPerpage = maxResults;
             response.currentPage = maxResults > 0 ? start / maxResults + 1 : 1;
