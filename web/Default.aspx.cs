@@ -16,22 +16,6 @@ public class _Default : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
     protected copyright Copyright1;
     protected System.Web.UI.HtmlControls.HtmlForm form1;
 
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return this.Context.Profile as System.Web.Profile.DefaultProfile;
-        }
-    }
-
-    protected ASP.global_asax ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance as ASP.global_asax;
-        }
-    }
-
     protected void Page_Load(object sender, EventArgs e)
     {
         if (ProcessExternalLink() == false)

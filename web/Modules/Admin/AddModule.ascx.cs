@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using ASP;
 using LANREZO.Web.Lib;
 
 public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
@@ -255,15 +253,5 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
     protected void Button2_Click(object sender, EventArgs e)
     {
         Response.Redirect(String.Format("{0}.aspx", Page_Name.Text));
-    }
-
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-
-    protected global_asax ApplicationInstance
-    {
-        get { return (global_asax)Context.ApplicationInstance; }
     }
  }

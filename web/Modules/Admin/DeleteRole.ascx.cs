@@ -1,24 +1,12 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using ASP;
 using LANREZO.Web.Lib;
 
 public partial class Modules_Admin_DeleteRole : System.Web.UI.UserControl
 {
-    protected DefaultProfile Profile 
-    { 
-         get { return (DefaultProfile)Context.Profile; }
-    }
-
-    protected global_asax ApplicationInstance
-    {
-         get { return (global_asax)Context.ApplicationInstance; }
-    }
-
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

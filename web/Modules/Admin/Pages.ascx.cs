@@ -1,25 +1,13 @@
 using System;
 using System.Data;
 using System.Web;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using ASP;
 using LANREZO.Web.Lib;
 using System.Text;
 
 public partial class Modules_Admin_Pages : System.Web.UI.UserControl
 {
-    protected DefaultProfile Profile 
-    { 
-         get { return (DefaultProfile)Context.Profile; }
-    }
-
-    protected global_asax ApplicationInstance
-    {
-         get { return (global_asax)Context.ApplicationInstance; }
-    }
-
     protected void Page_Load(object sender, EventArgs e)
     {
 

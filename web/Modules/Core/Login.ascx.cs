@@ -1,11 +1,9 @@
 using System;
 using System.Data;
 using System.Web;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using ASP;
 using LANREZO.Web.Lib;
 using System.Security.Principal;
 using System.Web.Security;
@@ -13,16 +11,6 @@ using System.Text;
 
 public partial class Modules_Core_Login : System.Web.UI.UserControl
 {
-    protected DefaultProfile Profile 
-    { 
-         get { return (DefaultProfile)Context.Profile; }
-    }
-
-    protected global_asax ApplicationInstance
-    {
-         get { return (global_asax)Context.ApplicationInstance; }
-    }
-
    protected void Page_Load(object sender, EventArgs e)
     {
         IPrincipal User = System.Web.HttpContext.Current.User;
