@@ -28,11 +28,11 @@ public partial class Modules_Forms_NewCol : System.Web.UI.UserControl
         string strZALDANO_COL_TYPE_ID = string.Empty;
         string strCOL_EXT_DATA = string.Empty;
 
-        ZALDANO_OBJ_ID.Value = aParams[0].Split(new char[] { '=' })[1].ToString(); ;
+        ZALDANO_OBJ_ID.Value = aParams[0].Split(new char[] { '=' })[1].ToString();
 
         // the name runs up to the last parameter, commas and all
         string strObjName = string.Join(",", aParams, 1, aParams.Length - 2);
-        lblZALDANO_OBJ_NAME.Text = HttpUtility.HtmlEncode(strObjName.Substring(strObjName.IndexOf('=') + 1)); ;
+        lblZALDANO_OBJ_NAME.Text = HttpUtility.HtmlEncode(strObjName.Substring(strObjName.IndexOf('=') + 1));
 
         ZALDANO_COL_ID.Value = aParams[aParams.Length - 1].Split(new char[] { '=' })[1].ToString();
 

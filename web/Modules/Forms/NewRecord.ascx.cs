@@ -242,7 +242,7 @@ public class Modules_Forms_NewRecord : System.Web.UI.UserControl
                     string Lines = Util.TextTotalLines(drCol["COL_EXT_DATA"].ToString());
                     if (Lines != string.Empty)
                     {
-                        cb.Rows = (int)Convert.ToInt16(Lines);
+                        cb.Rows = Convert.ToInt16(Lines);
                     }
 
                     cb.Height = Unit.Pixel(100);
