@@ -77,8 +77,8 @@ public class CJWS
     {
         SupportServiceElement support = new SupportServiceElement();
         // Names are requested in English only; the returned array goes to the caller as is.
-        string[] cateogries=support.getCategories(devkey, "en");
-        return cateogries;
+        string[] categories=support.getCategories(devkey, "en");
+        return categories;
     }
 
 
@@ -90,7 +90,7 @@ public class CJWS
     public List<LinkData> GetLinks(string Category,string From, string To)
     {
         SupportServiceElement support = new SupportServiceElement();
-        string[] cateogries = support.getCategories(devkey, "en");
+        string[] categories = support.getCategories(devkey, "en");
    
 
         LinkSearchService service = new LinkSearchService();

@@ -75,10 +75,10 @@ public partial class _Default : System.Web.UI.Page
         dtPageAuth = ss.ZALDANO_PAGE_AUTH(sPageUrl, sPageName);
         if (dtPageAuth.Rows.Count > 0)
         {
-            string sXX = dtPageAuth.Rows[0]["VIEW_ROLES"].ToString();
+            string sViewRoles = dtPageAuth.Rows[0]["VIEW_ROLES"].ToString();
             // Roles are stored as one semicolon-separated string; a trailing semicolon yields an
             // empty entry, which matches neither special name.
-            string[] sRoles = sXX.Split(';');
+            string[] sRoles = sViewRoles.Split(';');
             
             foreach (string sRole in sRoles)
             {

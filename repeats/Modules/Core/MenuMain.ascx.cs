@@ -26,70 +26,70 @@ public partial class Modules_Core_MenuMain : System.Web.UI.UserControl
     /// </summary>
     public string MainMenu()
     {
-        StringBuilder sm = new StringBuilder();
-        string g = "activenavitab";
+        StringBuilder sb = new StringBuilder();
+        string sActiveTab = "activenavitab";
         // Placeholders are {0} page name, {1} caption, {2} CSS class; "Home", "Start", "navitab"
         // gives href "Home.aspx".
-        string s = "<li><a class=\"{2}\" href=\"{0}.aspx\"><span>{1}</span></a></li>";        
+        string tabFormat = "<li><a class=\"{2}\" href=\"{0}.aspx\"><span>{1}</span></a></li>";        
 
-        SqlServer d = new SqlServer(Util.SqlConnectionString());
-        DataTable dm;
+        SqlServer objSqlServer = new SqlServer(Util.SqlConnectionString());
+        DataTable dt;
 
-        IPrincipal users = HttpContext.Current.User;
+        IPrincipal user = HttpContext.Current.User;
 
         // Needs the "Pg" query string value; the same value later decides which row gets the
         // active class.
-        dm = d.ZALDANO_MAIN_MENU(Util.SiteURL(Request.QueryString["Pg"].ToString()));
+        dt = objSqlServer.ZALDANO_MAIN_MENU(Util.SiteURL(Request.QueryString["Pg"].ToString()));
 
-        if (dm.Rows.Count > 0)
+        if (dt.Rows.Count > 0)
         {
-            sm.AppendFormat("<ul>", null).AppendLine();
+            sb.AppendFormat("<ul>", null).AppendLine();
 
-            foreach (DataRow r in dm.Rows)
+            foreach (DataRow dr in dt.Rows)
             {
-                string[] role;
+                string[] authRoles;
                 // View_Roles holds a semicolon-separated list. A row is listed at most once,
                 // because both paths below break out of the role loop at the first matching entry.
-                role = r["View_Roles"].ToString().Split(';');
-                foreach (string m in role)
+                authRoles = dr["View_Roles"].ToString().Split(';');
+                foreach (string _Role in authRoles)
                 {
                     // Guests matches only anonymous visitors and Registered only signed-in ones,
                     // both case-insensitively. A blank entry never matches through IsInRole.
-                    if ((users.IsInRole(m) && string.Compare(m.Trim(), string.Empty) != 0) ||
-                        (!users.Identity.IsAuthenticated && string.Compare(m, "Guests", true) == 0) || (users.Identity.IsAuthenticated && string.Compare(m, "Registered", true) == 0))
+                    if ((user.IsInRole(_Role) && string.Compare(_Role.Trim(), string.Empty) != 0) ||
+                        (!user.Identity.IsAuthenticated && string.Compare(_Role, "Guests", true) == 0) || (user.Identity.IsAuthenticated && string.Compare(_Role, "Registered", true) == 0))
                     {
-                        if (string.Compare(Util.PageName(Request.QueryString["Pg"].ToString()), r["PAGE_NAME"].ToString(), true) == 0)
+                        if (string.Compare(Util.PageName(Request.QueryString["Pg"].ToString()), dr["PAGE_NAME"].ToString(), true) == 0)
                         {
-                            g = "activenavitab";
+                            sActiveTab = "activenavitab";
                         }
                         else
                         {
-                            g = "navitab";
+                            sActiveTab = "navitab";
                         }
 
                         // A row that passes the role check but is unpublished, not a menu item, or
                         // deleted is skipped.
-                        if (r["IS_PUBLISHED"].ToString() != "1" || r["IS_MENU_ITEM"].ToString() != "1" || r["IS_DELETED"].ToString() != "0")
+                        if (dr["IS_PUBLISHED"].ToString() != "1" || dr["IS_MENU_ITEM"].ToString() != "1" || dr["IS_DELETED"].ToString() != "0")
                         {
                             break;
                         }
 
-                        sm.AppendFormat(s, HttpUtility.HtmlEncode(r["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(r["PAGE_CAPTION"].ToString()), g).AppendLine();
+                        sb.AppendFormat(tabFormat, HttpUtility.HtmlEncode(dr["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString()), sActiveTab).AppendLine();
                         break;
                     }
 
                 }
             }
-            sm.AppendFormat("</ul>", null).AppendLine();
+            sb.AppendFormat("</ul>", null).AppendLine();
         }
         else
         {
             // With no rows the output is a table cell instead of a list.
-            sm.AppendFormat("<td> No Menu Found...", null).AppendLine();
-            sm.AppendFormat("</td>", null).AppendLine();
+            sb.AppendFormat("<td> No Menu Found...", null).AppendLine();
+            sb.AppendFormat("</td>", null).AppendLine();
         }
-        dm.Dispose();
-        d = null;
-        return sm.ToString();
+        dt.Dispose();
+        objSqlServer = null;
+        return sb.ToString();
     }
 }

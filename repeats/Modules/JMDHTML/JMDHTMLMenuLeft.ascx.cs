@@ -19,7 +19,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
     {
         SqlServer sqlServer = new SqlServer(Util.SqlConnectionString());
 
-        StringBuilder javScript = new StringBuilder();
+        StringBuilder sb = new StringBuilder();
 
         IPrincipal currentUserCredentials = System.Web.HttpContext.Current.User;
 
@@ -29,7 +29,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
 
         if (dsLeftMenu.Tables.Count > 0)
         {
-            javScript.AppendFormat("<div class=\"MenuLeft\">").AppendLine();
+            sb.AppendFormat("<div class=\"MenuLeft\">").AppendLine();
 
                 foreach (DataRow row in dsLeftMenu.Tables[0].Rows)
                 {
@@ -45,7 +45,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                                 (!currentUserCredentials.Identity.IsAuthenticated && string.Compare(viewRole, "Guests", true) == 0) ||
                                 (currentUserCredentials.Identity.IsAuthenticated && string.Compare(viewRole, "Registered", true) == 0))
                             {
-                                javScript.AppendFormat("<h1><a href=\"{0}.aspx\"> {1}</a></h1> ", HttpUtility.HtmlEncode(row["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(row["PAGE_CAPTION"].ToString())).AppendLine();
+                                sb.AppendFormat("<h1><a href=\"{0}.aspx\"> {1}</a></h1> ", HttpUtility.HtmlEncode(row["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(row["PAGE_CAPTION"].ToString())).AppendLine();
 
                                 break;
                             }
@@ -53,7 +53,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                     }
                 }
 
-                javScript.AppendFormat("<ul>").AppendLine();
+                sb.AppendFormat("<ul>").AppendLine();
 
                 foreach (DataRow row in dsLeftMenu.Tables[1].Rows)
                 {
@@ -73,7 +73,7 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                                     row["IS_MENU_ITEM"].ToString() == "1" &&
                                     row["IS_DELETED"].ToString() == "0")
                                 {
-                                    javScript.AppendFormat("<li><a href=\"{0}.aspx\">{1}</a></li> ", HttpUtility.HtmlEncode(row["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(row["PAGE_CAPTION"].ToString())).AppendLine();
+                                    sb.AppendFormat("<li><a href=\"{0}.aspx\">{1}</a></li> ", HttpUtility.HtmlEncode(row["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(row["PAGE_CAPTION"].ToString())).AppendLine();
 
                                     break;
                                 }
@@ -82,17 +82,17 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
                     }
                 }
 
-                javScript.AppendFormat("</ul>").AppendLine();
+                sb.AppendFormat("</ul>").AppendLine();
 
-            javScript.AppendFormat("</div>").AppendLine();
+            sb.AppendFormat("</div>").AppendLine();
         }
         dsLeftMenu.Dispose();
 
         sqlServer = null;
 
-        Literal1.Text = javScript.ToString();
+        Literal1.Text = sb.ToString();
 
-        javScript = null;
+        sb = null;
     }
 
     #endregion

@@ -36,11 +36,11 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
         //3. Load Div_id
         string URL = Util.SiteURL(Request.QueryString["Pg"].ToString());
 
-        DataTable drDIV = data.ZALDANO_DIV_SELECT(URL);
+        DataTable dtDiv = data.ZALDANO_DIV_SELECT(URL);
 
         Div_Id.Items.Clear();
 
-        foreach (DataRow dr1 in drDIV.Rows)
+        foreach (DataRow dr1 in dtDiv.Rows)
         {
             ListItem li = new ListItem(dr1["DIV_NAME"].ToString(), dr1["ID"].ToString());
             
@@ -65,35 +65,35 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
 
         if (Param.Length > 1) //when editing the module
         {
-            DataTable drPM=data.ZALDANO_PAGE_MOD_SELECT_Sp(Param[1].Split('=')[1].ToString());
+            DataTable dtPageMod=data.ZALDANO_PAGE_MOD_SELECT_Sp(Param[1].Split('=')[1].ToString());
 
-            if (drPM.Rows.Count > 0)
+            if (dtPageMod.Rows.Count > 0)
             {
-                Page_Mod_Id.Value = drPM.Rows[0]["PAGE_MOD_ID"].ToString();
-                Mod_Id.SelectedValue = drPM.Rows[0]["MOD_ID"].ToString();
-                Mod_Title.Text = drPM.Rows[0]["MOD_TITLE"].ToString();
-                Mod_Sort.Text = drPM.Rows[0]["MOD_SORT"].ToString();
-                Div_Id.SelectedValue = drPM.Rows[0]["DIV_ID"].ToString();
+                Page_Mod_Id.Value = dtPageMod.Rows[0]["PAGE_MOD_ID"].ToString();
+                Mod_Id.SelectedValue = dtPageMod.Rows[0]["MOD_ID"].ToString();
+                Mod_Title.Text = dtPageMod.Rows[0]["MOD_TITLE"].ToString();
+                Mod_Sort.Text = dtPageMod.Rows[0]["MOD_SORT"].ToString();
+                Div_Id.SelectedValue = dtPageMod.Rows[0]["DIV_ID"].ToString();
 
                 Is_Published.Checked = false;
-                if (drPM.Rows[0]["IS_MOD_PUBLISHED"].ToString() == "1")
+                if (dtPageMod.Rows[0]["IS_MOD_PUBLISHED"].ToString() == "1")
                 {
                     Is_Published.Checked = true;
                 }
                 Show_On_All_Pages.Checked = false;
-                if (drPM.Rows[0]["Show_On_All_Pages"].ToString() == "1")
+                if (dtPageMod.Rows[0]["Show_On_All_Pages"].ToString() == "1")
                 {
                     Show_On_All_Pages.Checked = true;
                 }
 
-                StringToCBL(Edit_Role, drPM.Rows[0]["MOD_EDIT_ROLE"].ToString());
-                StringToCBL(View_Role, drPM.Rows[0]["MOD_VIEW_ROLE"].ToString());
-                StringToCBL(Move_Role, drPM.Rows[0]["MOD_MOVE_ROLE"].ToString());
-                StringToCBL(Delete_Role, drPM.Rows[0]["MOD_DELETE_ROLE"].ToString());
-                StringToCBL(Edit_Contents_Role, drPM.Rows[0]["MOD_EDIT_CONTENTS_ROLE"].ToString());
+                StringToCBL(Edit_Role, dtPageMod.Rows[0]["MOD_EDIT_ROLE"].ToString());
+                StringToCBL(View_Role, dtPageMod.Rows[0]["MOD_VIEW_ROLE"].ToString());
+                StringToCBL(Move_Role, dtPageMod.Rows[0]["MOD_MOVE_ROLE"].ToString());
+                StringToCBL(Delete_Role, dtPageMod.Rows[0]["MOD_DELETE_ROLE"].ToString());
+                StringToCBL(Edit_Contents_Role, dtPageMod.Rows[0]["MOD_EDIT_CONTENTS_ROLE"].ToString());
             }
 
-            drPM.Dispose();
+            dtPageMod.Dispose();
         }
 
         data = null;
@@ -109,7 +109,7 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
 
         SqlServer data = new SqlServer(Util.SqlConnectionString());
 
-        DataTable dr;
+        DataTable dtModules;
 
         string URL = Util.SiteURL(Request.QueryString["Pg"].ToString());
 
@@ -125,9 +125,9 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
             IsAdmin = 0;
         }
 
-        dr = data.ZALDANO_MOD_SELECT(URL,IsAdmin.ToString());
+        dtModules = data.ZALDANO_MOD_SELECT(URL,IsAdmin.ToString());
 
-        foreach (DataRow dr1 in dr.Rows)
+        foreach (DataRow dr1 in dtModules.Rows)
         {
             ListItem li = new ListItem(dr1["MOD_FRIENDLY_NAME"].ToString(), dr1["ID"].ToString());
             
@@ -136,7 +136,7 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
         }
 
         data = null;
-        dr.Dispose();
+        dtModules.Dispose();
     }
 
     private bool Save()
@@ -184,14 +184,14 @@ public partial class Modules_Admin_AddModule : System.Web.UI.UserControl
 
     private void StringToCBL(System.Web.UI.WebControls.CheckBoxList cbl, string Roles)
     {
-        string[] aRroles = Roles.Split(';');
+        string[] aRoles = Roles.Split(';');
         
         foreach (ListItem li in cbl.Items)
         {
             if (li.Enabled)
             {
                 li.Selected = false;
-                foreach (string role in aRroles)
+                foreach (string role in aRoles)
                 {
                     if (li.Text == role) 
                     {

@@ -33,15 +33,15 @@ public partial class Modules_Admin_DeletePage : System.Web.UI.UserControl
 
 
         //2. Authorization
-        ZALDANOSecurity q = new ZALDANOSecurity();
+        ZALDANOSecurity security = new ZALDANOSecurity();
 
-        q.CheckPageAuth(Util.SqlConnectionString(), Util.SiteURL(Request.QueryString["Pg"].ToString()), Util.PageName(Page_Name.Text));
-        if (!q.PageDelete)
+        security.CheckPageAuth(Util.SqlConnectionString(), Util.SiteURL(Request.QueryString["Pg"].ToString()), Util.PageName(Page_Name.Text));
+        if (!security.PageDelete)
         {
             throw new System.Web.HttpException(416, "You do not have sufficient rights to delete this page!", 3);
         }
 
-        q = null;
+        security = null;
     }
  
     protected void Button1_Click(object sender, EventArgs e)

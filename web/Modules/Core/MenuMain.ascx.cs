@@ -29,7 +29,7 @@ public partial class Modules_Core_MenuMain : System.Web.UI.UserControl
         StringBuilder sb = new StringBuilder();
         string sActiveTab = "activenavitab";
         //html format
-        string newDir = "<li><a class=\"{2}\" href=\"{0}.aspx\"><span>{1}</span></a></li>";
+        string tabFormat = "<li><a class=\"{2}\" href=\"{0}.aspx\"><span>{1}</span></a></li>";
 
 
         LANREZO.Web.Lib.SqlServer objSqlServer = new SqlServer(Util.SqlConnectionString());
@@ -69,7 +69,7 @@ public partial class Modules_Core_MenuMain : System.Web.UI.UserControl
                         // the roles match.
                         if (dr["IS_PUBLISHED"].ToString() == "1" && dr["IS_MENU_ITEM"].ToString() == "1" && dr["IS_DELETED"].ToString() == "0")
                         {
-                                sb.AppendFormat(newDir, HttpUtility.HtmlEncode(dr["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString()), sActiveTab).AppendLine();
+                                sb.AppendFormat(tabFormat, HttpUtility.HtmlEncode(dr["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString()), sActiveTab).AppendLine();
                         }
 
                         break;

@@ -21,9 +21,9 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
         SqlServer Db = new SqlServer(Util.SqlConnectionString());
         StringBuilder sb = new StringBuilder();
         
-        System.Security.Principal.IPrincipal ip = HttpContext.Current.User;
+        System.Security.Principal.IPrincipal user = HttpContext.Current.User;
 
-        string User_Roles = string.Empty;
+        string View_Roles = string.Empty;
         string[] Required_Roles;
 
         DataSet ds = Db.ZALDANO_MOD_HTML_LEFT_MENU(Util.SiteURL(URI), Util.PageName(URI));
@@ -35,15 +35,15 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
             
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                User_Roles = dr["View_Roles"].ToString();
-                Required_Roles = User_Roles.Split(';');
+                View_Roles = dr["View_Roles"].ToString();
+                Required_Roles = View_Roles.Split(';');
 
                 foreach (string Current_Role in Required_Roles)
                 {
                     if (Current_Role.Trim()!= "")
                     {
-                        if (ip.IsInRole(Current_Role) || (!ip.Identity.IsAuthenticated && string.Compare(Current_Role, "Guests", true) == 0 
-                            || (ip.Identity.IsAuthenticated && string.Compare(Current_Role, "Registered", true) == 0)))
+                        if (user.IsInRole(Current_Role) || (!user.Identity.IsAuthenticated && string.Compare(Current_Role, "Guests", true) == 0 
+                            || (user.Identity.IsAuthenticated && string.Compare(Current_Role, "Registered", true) == 0)))
                         {
                             sb.AppendFormat("<h1><a href=\"{0}.aspx\"" + " " + "> {1}</a></h1> ",
                                  HttpUtility.HtmlEncode(dr["PAGE_NAME"].ToString()), HttpUtility.HtmlEncode(dr["PAGE_CAPTION"].ToString()))
@@ -59,15 +59,15 @@ public partial class Modules_JMDHTML_JMDHTMLMenuLeft : System.Web.UI.UserControl
             sb.AppendFormat("<ul>" ).AppendLine();
             foreach (DataRow dr in ds.Tables[1].Rows)
             {
-                User_Roles = dr["View_Roles"].ToString();
-                Required_Roles = User_Roles.Split(';');
+                View_Roles = dr["View_Roles"].ToString();
+                Required_Roles = View_Roles.Split(';');
 
                 foreach (string Current_Role in Required_Roles)
                 {
                     if (Current_Role.Trim() != "")
                     {
-                        if (ip.IsInRole(Current_Role) || (!ip.Identity.IsAuthenticated && string.Compare(Current_Role, "Guests", true) == 0
-                            || (ip.Identity.IsAuthenticated && string.Compare(Current_Role, "Registered", true) == 0)))
+                        if (user.IsInRole(Current_Role) || (!user.Identity.IsAuthenticated && string.Compare(Current_Role, "Guests", true) == 0
+                            || (user.Identity.IsAuthenticated && string.Compare(Current_Role, "Registered", true) == 0)))
                         {
                             if (dr["IS_PUBLISHED"].ToString() == "1" && dr["IS_MENU_ITEM"].ToString() == "1" && dr["IS_DELETED"].ToString() == "0")
                             {
