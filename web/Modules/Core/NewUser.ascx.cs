@@ -111,7 +111,7 @@ public class Modules_Core_NewUser : System.Web.UI.UserControl
                 DataTable owner = db.ZALDANO_USER_SELECT(Util.SiteURL(Request.QueryString["Pg"].ToString()), User_Id.Value);
                 if (owner.Rows.Count == 0 || owner.Rows[0]["USER_NAME"].ToString() != user.Identity.Name)
                 {
-                    throw new HttpException(403, "User Edit Not Allowed", 3);
+                    throw new HttpException((int)System.Net.HttpStatusCode.Forbidden, "User Edit Not Allowed", 3);
                 }
             }
 

@@ -27,12 +27,12 @@ public class Modules_Forms_NewRecord : System.Web.UI.UserControl
 
     private void BuildForm()
     {
-        string SiteURL = Util.PageParams(Request.QueryString["Pg"].ToString());
+        string strPageParams = Util.PageParams(Request.QueryString["Pg"].ToString());
         ZALDANO_OBJ_ID.Value = "0";
-        // Check whether an site is valid or not?
-        if (String.Compare(SiteURL, String.Empty) != 0)
+        // Check whether the address has parameters
+        if (String.Compare(strPageParams, String.Empty) != 0)
         {
-            string[] Params = SiteURL.Split(',');
+            string[] Params = strPageParams.Split(',');
             ZALDANO_OBJ_ID.Value = Params[0].Split('=')[1].ToString();
 
             SqlServer DB = new SqlServer(Util.SqlConnectionString());

@@ -26,12 +26,12 @@ public partial class Modules_JMDHTML_JMDHTMLEditContents : System.Web.UI.UserCon
         FCKeditor1.FormatSource = false;
         Html_Text.ID = "Html_Text";
 
-        string URI = Util.PageParams(Request.QueryString["Pg"].ToString());
+        string modQueryString = Util.PageParams(Request.QueryString["Pg"].ToString());
         string s_Content_Id = string.Empty;
 
-        if (string.Compare(URI, string.Empty) != 0)
+        if (string.Compare(modQueryString, string.Empty) != 0)
         {
-            string[] Params = URI.Split(',');
+            string[] Params = modQueryString.Split(',');
             s_Content_Id = (Params[0].Split('='))[1].ToString();
         }
 
@@ -59,14 +59,14 @@ public partial class Modules_JMDHTML_JMDHTMLEditContents : System.Web.UI.UserCon
             FCKeditor1.Value = Html_Text.Text;
         }
 
-        string URI = Util.PageParams(Request.QueryString["Pg"].ToString());
+        string modQueryString = Util.PageParams(Request.QueryString["Pg"].ToString());
 
         string s_Content_Id = string.Empty;
         string s_Page_Name = string.Empty;
 
-        if (string.Compare(URI, string.Empty) != 0)
+        if (string.Compare(modQueryString, string.Empty) != 0)
         {
-            string[] Params = URI.Split(',');
+            string[] Params = modQueryString.Split(',');
             s_Content_Id = (Params[0].Split('='))[1].ToString();
             s_Page_Name = (Params[1].Split('='))[1].ToString();
         }
@@ -78,14 +78,14 @@ public partial class Modules_JMDHTML_JMDHTMLEditContents : System.Web.UI.UserCon
     }
     protected void Button4_Click(object sender, EventArgs e)
     {
-        string URI = Util.PageParams(Request.QueryString["Pg"].ToString());
+        string modQueryString = Util.PageParams(Request.QueryString["Pg"].ToString());
 
         string s_Content_Id = string.Empty;
         string s_Page_Name = string.Empty;
 
-        if (string.Compare(URI, string.Empty) != 0)
+        if (string.Compare(modQueryString, string.Empty) != 0)
         {
-            string[] Params = URI.Split(',');
+            string[] Params = modQueryString.Split(',');
             s_Content_Id = (Params[0].Split('='))[1].ToString();
             s_Page_Name = (Params[1].Split('='))[1].ToString();
         }
@@ -94,14 +94,14 @@ public partial class Modules_JMDHTML_JMDHTMLEditContents : System.Web.UI.UserCon
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
-        string URI = Util.PageParams(Request.QueryString["Pg"].ToString());
+        string modQueryString = Util.PageParams(Request.QueryString["Pg"].ToString());
 
         string s_Content_Id = string.Empty;
         string s_Page_Name = string.Empty;
 
-        if (string.Compare(URI, string.Empty) != 0)
+        if (string.Compare(modQueryString, string.Empty) != 0)
         {
-            string[] Params = URI.Split(',');
+            string[] Params = modQueryString.Split(',');
             s_Content_Id = (Params[0].Split('='))[1].ToString();
             s_Page_Name = (Params[1].Split('='))[1].ToString();
         }
