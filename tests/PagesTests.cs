@@ -25,6 +25,12 @@ namespace LANREZO.Tests
                 Assert.Contains("<div class=\"BreadCrumbs\"><a href=\"Default.aspx\">Home</a></div>", html);
                 Assert.Contains("Copyright", html);
             }
+
+            // after a postback the module's header is written once
+            string posted = site.SignIn("nobody", "wrong");
+            const string header = "Sign In</div> <!-- 11 -->";
+            Assert.Equal(posted.IndexOf(header), posted.LastIndexOf(header));
+            Assert.Contains(header, posted);
         }
 
         [Fact]

@@ -308,9 +308,9 @@ public partial class Modules_Core_ModuleContainer : System.Web.UI.UserControl
                         }
 
                         // Unpublished modules are drawn only for Admin. lt2 is added even when the
-                        // module is skipped, so a column div opened above is still written.
-                        PlaceHolder1.Controls.Add(lt2);
-
+                        // module is skipped, so a column div opened above is still written. It gets
+                        // all its text before it is added, or view state would restore it on a
+                        // postback and the header would be written twice.
                         if (dr["IS_MOD_PUBLISHED"].ToString() == "1" || user.IsInRole("Admin"))
                         {
                             if (user.Identity.IsAuthenticated)
@@ -349,6 +349,8 @@ public partial class Modules_Core_ModuleContainer : System.Web.UI.UserControl
                             }
 
                             //3
+                            PlaceHolder1.Controls.Add(lt2);
+
                             Literal lt3 = new Literal();
                             // The class value is written without quotes. The ModContainer names
                             // contain no spaces, so the markup still parses.
@@ -376,6 +378,10 @@ public partial class Modules_Core_ModuleContainer : System.Web.UI.UserControl
                             Literal lt4 = new Literal();
                             lt4.Text = string.Format("</div> <!-- 2 -->");
                             PlaceHolder1.Controls.Add(lt4);
+                        }
+                        else
+                        {
+                            PlaceHolder1.Controls.Add(lt2);
                         }
 
                     }
