@@ -45,6 +45,14 @@ namespace LANREZO.Web.Lib
         public DataSet ZALDANO_USER_AUTH(string SiteURL, string UserName) { return Call("ZALDANO_USER_AUTH", SiteURL, UserName); }
         public DataTable ZALDANO_USER_SELECT(string SiteURL) { return Table("ZALDANO_USER_SELECT", SiteURL, DBNull.Value); }
         public DataTable ZALDANO_USER_SELECT(string SiteURL, string UserId) { return Table("ZALDANO_USER_SELECT", SiteURL, UserId); }
+        /// <summary>The user named Admin, whom no one may delete or give other roles.</summary>
+        public bool IsAdminUser(string SiteURL, string UserId)
+        {
+            DataTable dt = ZALDANO_USER_SELECT(SiteURL, UserId);
+            bool admin = dt.Rows.Count > 0 && dt.Rows[0]["USER_NAME"].ToString() == "Admin";
+            dt.Dispose();
+            return admin;
+        }
         public void ZALDANO_USER_INSERT(string UserId, string SiteURL, string UserName, string UserDisplayName, string PasswordHash, string Salt, string Email)
         {
             Call("ZALDANO_USER_INSERT", UserId, SiteURL, UserName, UserDisplayName, PasswordHash, Salt, Email);

@@ -64,7 +64,7 @@ public class Modules_Admin_DeleteUser : System.Web.UI.UserControl
         SqlServer db = new SqlServer(Util.SqlConnectionString());
         try
         {
-            if (IsAdminUser(db))
+            if (db.IsAdminUser(Util.SiteURL(Request.QueryString["Pg"].ToString()), User_Id.Value))
             {
                 Response.Redirect("Users.aspx");
             }
@@ -85,14 +85,6 @@ public class Modules_Admin_DeleteUser : System.Web.UI.UserControl
 
         return Ret;
 
-    }
-
-    private bool IsAdminUser(SqlServer db)
-    {
-        DataTable dt = db.ZALDANO_USER_SELECT(Util.SiteURL(Request.QueryString["Pg"].ToString()), User_Id.Value);
-        bool admin = dt.Rows.Count > 0 && dt.Rows[0]["USER_NAME"].ToString() == "Admin";
-        dt.Dispose();
-        return admin;
     }
 
     protected void Button1_Click(object sender, System.EventArgs e)

@@ -67,21 +67,13 @@ public class Modules_Admin_UserRoles : System.Web.UI.UserControl
     {
         
         SqlServer db = new SqlServer(Util.SqlConnectionString());
-        if (!IsAdminUser(db))
+        if (!db.IsAdminUser(Util.SiteURL(Request.QueryString["Pg"].ToString()), User_Id.Value))
         {
             db.ZALDANO_USER_ROLE_SAVE(User_Id.Value, CBLToString(User_Roles));
         }
         db = null;
 
         return true;
-    }
-
-    private bool IsAdminUser(SqlServer db)
-    {
-        DataTable dt = db.ZALDANO_USER_SELECT(Util.SiteURL(Request.QueryString["Pg"].ToString()), User_Id.Value);
-        bool admin = dt.Rows.Count > 0 && dt.Rows[0]["USER_NAME"].ToString() == "Admin";
-        dt.Dispose();
-        return admin;
     }
 
     protected void Button1_Click(object sender, System.EventArgs e)
